@@ -8,7 +8,7 @@ namespace Microsoft.EntityFrameworkCore
     public static class SqlServerStandIn
     {
         public static DbContextOptionsBuilder UseSqlServer(this DbContextOptionsBuilder optionsBuilder, string connectionString)
-            => optionsBuilder.UseNpgsql(connectionString);
+            => optionsBuilder.UseNpgsql(connectionString).AddInterceptors(new ProcedureCallInterceptor());
 
         public static DbContextOptionsBuilder<TContext> UseSqlServer<TContext>(this DbContextOptionsBuilder<TContext> optionsBuilder, string connectionString)
             where TContext : DbContext

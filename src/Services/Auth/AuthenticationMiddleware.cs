@@ -14,6 +14,9 @@ namespace BusinessRepository.Services.Auth
 {
     public class AuthenticationMiddleware
     {
+        private readonly RequestDelegate _next;
+        public AuthenticationMiddleware(RequestDelegate next) => _next = next;
+
         public async Task InvokeAsync(HttpContext context, ICompany_Service companyService)
         {
             if (context.Request.Headers.TryGetValue("Authorization", out var token))
@@ -40,7 +43,7 @@ namespace BusinessRepository.Services.Auth
 
                 if (jwtToken == null)
                 {
-                    await Task.CompletedTask;
+                    await _next(context);
                     return;
                 }
 
@@ -65,7 +68,7 @@ namespace BusinessRepository.Services.Auth
                 }
             }
 
-            await Task.CompletedTask;
+            await _next(context);
         }
 
     }

@@ -10,7 +10,7 @@ using System;
 
 namespace BusinessRepository.Services.Email_Notification
 {
-    public class Email_Notification_Service : IEmail_Notification
+    public partial class Email_Notification_Service : IEmail_Notification
     {
         public void SendEmail(Message message)
         {
@@ -40,8 +40,10 @@ namespace BusinessRepository.Services.Email_Notification
             {
                 // With useSsl false, MailKit does not open an SSL connection and upgrades with
                 // STARTTLS when the server offers it.
-                client.Connect("smtp.office365.com", 587, false);
-                client.Authenticate("no-reply@mailer.example", "");
+                client.Connect(_configuration["EmailConfiguration:SmtpServer"] ?? "smtp.office365.com", int.TryParse(_configuration["EmailConfiguration:Port"], out var port) ? port : 587, false);
+                var userName = _configuration["EmailConfiguration:UserName"] ?? "no-reply@mailer.example";
+                if (userName != "")
+                    client.Authenticate(userName, _configuration["EmailConfiguration:Password"] ?? "");
                 client.Send(message);
             }
             catch (Exception ex)

@@ -12,8 +12,11 @@ namespace BusinessRepository.Services.Notification
 {
     public class WebSocketHandler
     {
+        private static readonly ConcurrentDictionary<string, WebSocket> _sockets = new ConcurrentDictionary<string, WebSocket>();
+
         public async Task OnConnectedAsync(WebSocket socket, string userId)
         {
+            _sockets[userId] = socket;
             byte[] buffer = new byte[1024 * 4];
             while (socket.State == WebSocketState.Open)
             {
@@ -32,10 +35,19 @@ namespace BusinessRepository.Services.Notification
             {
                 throw new ArgumentNullException(nameof(message));
             }
+            if (userId != null && _sockets.TryGetValue(userId, out var socket) && socket.State == WebSocketState.Open)
+            {
+                var bytes = System.Text.Encoding.UTF8.GetBytes(message);
+                await socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, System.Threading.CancellationToken.None);
+            }
         }
         public async Task OnDisconnectedAsync(string userId, WebSocket socket)
         {
-            
+            _sockets.TryRemove(new KeyValuePair<string, WebSocket>(userId, socket));
+            if (socket.State == WebSocketState.Open || socket.State == WebSocketState.CloseReceived)
+            {
+                await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "Closed", System.Threading.CancellationToken.None);
+            }
         }
     }
 
