@@ -1,5 +1,5 @@
 using BusinessRepository.IServices.IMarketplace;
-using DataLayer.AppDbContext;
+using DataLayer.DBContext;
 using DataLayer.Models.Master.Course_Admin;
 using DataLayer.Models.Master.MarketDetails;
 using DataLayer.Models.Request.Paging;

@@ -1,5 +1,5 @@
 using BusinessRepository.IServices.INotification;
-using DataLayer.AppDbContext;
+using DataLayer.DBContext;
 using DataLayer.Models.Child.Mob_Notification;
 using DataLayer.Models.Master.user;
 using DataLayer.Models.Notifications;

@@ -1,0 +1,14 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace DataLayer.Models.Master.Super_admin
+{
+    [Table("superadmins")]
+    public class superadmins
+    {
+        [Key]
+        public int super_admin_id { get; set; }
+        public string name { get; set; }
+        public string role { get; set; }
+    }
+}
