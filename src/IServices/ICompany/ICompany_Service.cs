@@ -23,10 +23,10 @@ namespace BusinessRepository.IServices.ICompany
 
         Task<company> GetByCompanyIdNormal(int id);
 
-        Task<(List<CompanyData> items, int count)> GetCompaniesAsync(CompanyRequest queryParameters);
+        Task<(List<CompanyData> Users, int TotalItems)> GetCompaniesAsync(CompanyRequest queryParameters);
 
         Task<int> GetActiveCompanyCountAsync();
 
-        Task<(int active, int inactive)> GetActiveAndInactiveCompanyCountsAsync();
+        Task<(int ActiveCount, int InactiveCount)> GetActiveAndInactiveCompanyCountsAsync();
     }
 }

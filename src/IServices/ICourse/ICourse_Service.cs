@@ -23,7 +23,7 @@ namespace BusinessRepository.IServices.ICourse
 
         Task<Courseadmin> GetByCourseAdminIdNormal(int id);
 
-        Task<(List<CourseAdminData> items, int count)> GetCourseAdminsAsync(CompanyRequest queryParameters);
+        Task<(List<CourseAdminData> Course, int TotalItems)> GetCourseAdminsAsync(CompanyRequest queryParameters);
 
         Task<Courseadmin> GetByEmailOrPhoneExcluding(string email, string phone, int userId);
 
@@ -37,7 +37,7 @@ namespace BusinessRepository.IServices.ICourse
 
         Task<bool> DeleteCourse(int id, int deleted_by);
 
-        Task<(List<Course_Pageresp> items, int count)> GetCoursesAsync(Product_pagiingReqeust queryParameters);
+        Task<(List<Course_Pageresp> Courses, int TotalItems)> GetCoursesAsync(Product_pagiingReqeust queryParameters);
 
         Task<object> GetCourseById(int course_id, int courseadmin_id);
 

@@ -6,7 +6,6 @@ using DataLayer.Models.Request.Courses;
 using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Response.Course_Admin;
 using DataLayer.Models.Response.Courses_Res;
-using DataLayer.Models.Response.Master_Plans_Res;
 
 using System.Collections.Generic;
 using System.Threading.Tasks;

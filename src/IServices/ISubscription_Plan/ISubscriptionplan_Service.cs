@@ -7,7 +7,6 @@ using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Request.Price;
 using DataLayer.Models.Request.Subscription_PlanReq;
 using DataLayer.Models.Request.Tutorial;
-using DataLayer.Models.Request.Vehicle;
 using DataLayer.Models.Response.OwnDriver_res;
 using DataLayer.Models.Response.Vehicle;
 using Microsoft.EntityFrameworkCore;

@@ -1,14 +1,10 @@
 using DataLayer.Context;
-using DataLayer.Models.Child.Tutorial;
 using DataLayer.Models.Child.Vehicle;
-using DataLayer.Models.Request.Carasi_Document;
 using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Request.Tutorial;
 using DataLayer.Models.Request.Truck;
-using DataLayer.Models.Response.Carasi_doc;
 using DataLayer.Models.Response.TruckDetail;
 using DataLayer.Models.Response.vehicle;
-using DataLayer.Models.Tutorial;
 using DataLayer.Static;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;

@@ -6,8 +6,6 @@
  * count, sort, page, projection), and SQL runs only at CountAsync and ToListAsync. The two count
  * methods supply dashboard totals and share the same non-deleted filter.
  */
-using BusinessRepository.Configurations;
-using BusinessRepository.IServices.IAdmin;
 using BusinessRepository.IServices.ICompany;
 using DataLayer.Models.Master.Company;
 using DataLayer.Models.Request.Company;

@@ -7,13 +7,11 @@
  * query. Helper methods return category and amount-type lists, store course images, count an
  * admin's courses and build a dashboard that joins an admin's profile with their courses.
  */
-using BusinessRepository.IServices.IAdmin;
 using BusinessRepository.IServices.ICourse;
 using DataLayer.Models.Master.Company;
 using DataLayer.Models.Master.Course_Admin;
 using DataLayer.Models.Request.Company;
 using DataLayer.Models.Request.Courses;
-using DataLayer.Models.Response.Users;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;

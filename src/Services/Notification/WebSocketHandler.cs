@@ -1,5 +1,4 @@
 using BusinessRepository.IServices.INotification;
-using DataLayer.Models.WebSocket;
 using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json;
 using Quartz;

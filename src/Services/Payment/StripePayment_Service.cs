@@ -8,8 +8,7 @@ using Stripe;
 using Microsoft.Extensions.Configuration;
 using DataLayer.Models.Request.User;
 using Microsoft.Extensions.Logging;
-using BusinessRepository.IServices.IUserService;
-using BusinessRepository.IServices.ILoginService;
+using DataLayer.Models;
 using DataLayer.Common;
 using DataLayer.Models.User;
 namespace BusinessRepository.Services.Payment

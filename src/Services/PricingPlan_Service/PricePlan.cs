@@ -1,7 +1,7 @@
 using BusinessRepository.IServices.IPricingPlan_Service;
 using DataLayer.Common;
 using DataLayer.Models.Master.Plans;
-using DataLayer.Models.Master.Test;
+using DataLayer.Models;
 using DataLayer.Models.Master.Tutorial;
 using DataLayer.Models.Request.Price;
 using DataLayer.Models.Request.Tutorial;

@@ -1,5 +1,6 @@
 using BusinessRepository.IServices.IProduct;
 using DataLayer.Common;
+using DataLayer.Models;
 using DataLayer.Models.Master.Course_admin;
 using DataLayer.Models.Master.Product_;
 using DataLayer.Models.Master.Tutorial;

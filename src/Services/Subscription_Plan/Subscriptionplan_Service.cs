@@ -9,7 +9,6 @@ using DataLayer.Models.Request.Price;
 using DataLayer.Models.Request.Subscription_PlanReq;
 using DataLayer.Models.Request.Tutorial;
 using BusinessRepository.IServices;
-using DataLayer.Models.Request.Vehicle;
 using DataLayer.Models.Response.OwnDriver_res;
 using DataLayer.Models.Response.Vehicle;
 using Microsoft.EntityFrameworkCore;
@@ -198,6 +197,7 @@ namespace BusinessRepository.Services.Subscription_Plan
                 }
 
                 var update = DBContext.Instance.Subscriptionsubplan_OwnDriver.Update(entity);
+                await DBContext.Instance.SaveChangesAsync();
                 return true;
             }
             return false;

@@ -379,6 +379,7 @@ namespace BusinessRepository.Services.Trip_Details
 
                     var snap = TripMapper.ConvertToPlanSnapShot(entity);
                     await DBContext.Instance.TripSnap.AddAsync(snap);
+                    await DBContext.Instance.SaveChangesAsync();
                 }
 
 

@@ -8,6 +8,7 @@ namespace DataLayer.Models.Master.Course_Admin
     {
         [Key]
         public int CourseId { get; set; }
+        /// <summary>Same value as CourseId; the database computes it (see DataContext and DBContext).</summary>
         public int Id { get; set; }
         public int CourseAdminId { get; set; }
         public string CourseName { get; set; }

@@ -1,0 +1,42 @@
+using Microsoft.Extensions.Configuration;
+using Stripe;
+
+namespace DataLayer.Common
+{
+    /// <summary>
+    /// Points Stripe.net at the key and API base from configuration ("Stripe:SecretKey",
+    /// "Stripe:ApiBase"). The start calls <see cref="Configure"/>; the payment code calls
+    /// <see cref="Apply"/> so a key set elsewhere does not leave the configured client replaced.
+    /// </summary>
+    public static class StripeSettings
+    {
+        public static string SecretKey { get; private set; }
+        public static string ApiBase { get; private set; }
+
+        public static void Configure(IConfiguration configuration)
+        {
+            SecretKey = configuration["Stripe:SecretKey"];
+            ApiBase = configuration["Stripe:ApiBase"];
+            Apply();
+        }
+
+        /// <summary>Sets the configured client again if something replaced it (e.g. by setting an API key).</summary>
+        public static void EnsureApplied()
+        {
+            if (string.IsNullOrWhiteSpace(SecretKey))
+                return;
+            var client = StripeConfiguration.StripeClient;
+            var apiBase = string.IsNullOrWhiteSpace(ApiBase) ? null : ApiBase.TrimEnd('/');
+            if (client == null || client.ApiKey != SecretKey || (apiBase != null && client.ApiBase != apiBase))
+                Apply();
+        }
+
+        public static void Apply()
+        {
+            if (string.IsNullOrWhiteSpace(SecretKey))
+                return;
+            var apiBase = string.IsNullOrWhiteSpace(ApiBase) ? null : ApiBase.TrimEnd('/');
+            StripeConfiguration.StripeClient = new StripeClient(SecretKey, apiBase: apiBase);
+        }
+    }
+}

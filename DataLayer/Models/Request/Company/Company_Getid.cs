@@ -1,0 +1,7 @@
+namespace DataLayer.Models.Request.Company
+{
+    public class Company_Getid
+    {
+        public int Id { get; set; }
+    }
+}
