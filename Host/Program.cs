@@ -4,10 +4,13 @@
  * SignalR hub, the WebSocket endpoint and the daily Quartz job.
  */
 using System.Text;
+using BusinessRepository.Services;
 using BusinessRepository.Services.Auth;
 using BusinessRepository.Services.CronJobs;
 using BusinessRepository.Services.Notification;
+using DataLayer.Common;
 using DataLayer.Data;
+using DataLayer.Models.Child.Trip;
 using DataLayer.Models.ApiSettings;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.IdentityModel.Tokens;
@@ -28,6 +31,11 @@ public partial class Program
         var builder = WebApplication.CreateBuilder(args);
         DbSettings.ConnectionString = builder.Configuration.GetConnectionString("Default");
         ApiConstant.Load(builder.Configuration);
+        StripeSettings.Configure(builder.Configuration);
+        ImageStorageService.Configure(builder.Configuration);
+        Firebase_services.DatabaseUrl = builder.Configuration["Firebase:DatabaseUrl"];
+        Firebase_services.AuthToken = builder.Configuration["Firebase:AuthToken"];
+        RadixTracking.BaseUrl = builder.Configuration["RadixTracking:BaseUrl"];
         Services.Register(builder.Services, builder.Configuration);
 
         builder.Services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme).AddJwtBearer(o =>

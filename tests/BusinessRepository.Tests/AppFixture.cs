@@ -1,0 +1,89 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
+using Stubs.Smtp;
+using Xunit;
+
+namespace BusinessRepository.Tests
+{
+    /// <summary>
+    /// The program as it starts (Program.Build), on a fresh PostgreSQL database with the shipped
+    /// schema, sending mail to the SMTP stand-in and Stripe calls to the Stripe stand-in.
+    /// </summary>
+    public class AppFixture : IAsyncLifetime
+    {
+        public WebApplication App { get; private set; }
+        public SmtpStandIn Smtp { get; private set; }
+        public string BaseUrl { get; private set; }
+
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        public async Task InitializeAsync()
+        {
+            var server = "Host=localhost;Port=5432;Username=postgres;Password=postgres";
+            await using (var c = new NpgsqlConnection(server + ";Database=postgres"))
+            {
+                await c.OpenAsync();
+                await new NpgsqlCommand("DROP DATABASE IF EXISTS app_test WITH (FORCE)", c).ExecuteNonQueryAsync();
+                await new NpgsqlCommand("CREATE DATABASE app_test", c).ExecuteNonQueryAsync();
+            }
+            Smtp = new SmtpStandIn(0, Path.Combine(Path.GetTempPath(), "smtp-test-" + Guid.NewGuid().ToString("N")));
+
+            var stripeUrl = $"http://127.0.0.1:{FreePort()}";
+            var stripeDll = Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "BusinessRepository.Tests"), Path.Combine("stubs", "Stripe")), "Stripe.dll");
+            var entry = Assembly.LoadFrom(stripeDll).EntryPoint;
+            _ = Task.Run(() => entry.Invoke(null, new object[] { new[] { "--urls", stripeUrl } }));
+
+            BaseUrl = $"http://127.0.0.1:{FreePort()}";
+            App = Program.Build(new[]
+            {
+                "--urls", BaseUrl,
+                "--ConnectionStrings:Default", server + ";Database=app_test",
+                "--EmailConfiguration:Port", Smtp.Port.ToString(),
+                "--Stripe:ApiBase", stripeUrl
+            });
+            await Program.ApplySchemaAsync();
+            await App.StartAsync();
+            using var http = new HttpClient();
+            for (var i = 0; i < 100; i++)
+            {
+                try { await http.GetAsync(stripeUrl + "/v1/customers"); break; }
+                catch (HttpRequestException) { await Task.Delay(100); }
+            }
+        }
+
+        public T Get<T>(IServiceScope scope) => scope.ServiceProvider.GetRequiredService<T>();
+
+        public IServiceScope Scope() => App.Services.CreateScope();
+
+        /// <summary>The mail the SMTP stand-in kept, waiting a little for it to arrive.</summary>
+        public async Task<string> MailTo(string address)
+        {
+            for (var i = 0; i < 50; i++)
+            {
+                foreach (var f in Directory.GetFiles(Smtp.Folder))
+                {
+                    var text = await File.ReadAllTextAsync(f);
+                    if (text.Contains(address)) return text;
+                }
+                await Task.Delay(100);
+            }
+            return null;
+        }
+
+        public async Task DisposeAsync() => await App.StopAsync();
+    }
+
+    [CollectionDefinition("app")]
+    public class AppCollection : ICollectionFixture<AppFixture> { }
+}
