@@ -63,6 +63,7 @@ public partial class Program
         app.UseAuthorization();
         app.UseMiddleware<AuthenticationMiddleware>();
         app.MapHub<TripNotificationHub>("/hubs/trip");
+        Api.Map(app);
         app.Map("/ws", async (HttpContext context, WebSocketHandler handler) =>
         {
             if (!context.WebSockets.IsWebSocketRequest)
