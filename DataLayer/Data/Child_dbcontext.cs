@@ -6,5 +6,17 @@ namespace DataLayer.Data
     public partial class Child_dbcontext : DbContext
     {
         public Child_dbcontext(DbContextOptions<Child_dbcontext> options) : base(options) { }
+
+        public virtual DbSet<DataLayer.Models.Child.Inspection.Inspection_Creation> Inspections { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Inspection.Checklistjson> Checklistjsons { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Inspection.Checklist_Defect> Defects { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Inspection.Checklist_Response> Responses { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Inspection.Reference_Log> Referencelog { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Inspection.File_Upload> FileUploads { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Inspection.Child_User> Users_ { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Invoice.Invoice_Creation> Invoices { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Invoice.Invoice_Log> Invoice_Logs { get; set; }
+        public virtual DbSet<DataLayer.Models.Master.Inspection_Driver.Inspection_Master> InspectionMasters { get; set; }
+        public virtual DbSet<DataLayer.Models.Equipment.Employee> Employees { get; set; }
     }
 }

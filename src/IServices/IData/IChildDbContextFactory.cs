@@ -1,5 +1,4 @@
 using DataLayer.Data;
-using BusinessRepository.IServices.IData.AppLogger;
 
 namespace BusinessRepository.IServices.IData
 {

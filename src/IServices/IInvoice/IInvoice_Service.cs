@@ -1,5 +1,4 @@
 using DataLayer.Models.Child.Invoice;
-using DataLayer.Models.LogicalandInspection;
 using DataLayer.Models.Request.Invoices;
 using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Response.Invoice;

@@ -17,7 +17,7 @@ namespace BusinessRepository.Services.Data
             // Every call waits 500 ms, and the returned string is the same whatever domainName is
             // passed.
             await Task.Delay(500);
-            string connectionString = @"Server=203.0.113.10;User Id=<db-user>;Password=<db-password>;Database=app_dev;";
+            string connectionString = DbSettings.ConnectionString;
             return connectionString;
         }
 
