@@ -9,7 +9,6 @@
 using BusinessRepository.IServices.ITutorial;
 using DataLayer;
 using DataLayer.Enums;
-using DataLayer.Models.Master.Autherization;
 using DataLayer.Models.Master.Tutorial;
 using DataLayer.Models.LMS_CommonModels;
 using DataLayer.Models.Request.Paging;
@@ -179,7 +178,7 @@ namespace BusinessRepository.Services.Tutorial
                 var result = await context.tutorials.FirstOrDefaultAsync(a => a.tutorialGuid == update_Status.tutorial_guid.ToString() && a.IsDeleted != true);
                 if (result != null)
                 {
-                    result.Status = update_Status.Status;
+                    result.Status = update_Status.Status?.ToString();
                     context.tutorials.Update(result);
                     await context.SaveChangesAsync();
                     return true;
@@ -255,9 +254,8 @@ namespace BusinessRepository.Services.Tutorial
             try
             {
                 string keyword = queryParameters.Keyword?.Trim();
-                // Missing paging values default to page 1 with 10 items.
-                int pageNumber = queryParameters.PageNumber ?? 1;
-                int pageSize = queryParameters.PageSize ?? 10;
+                int pageNumber = queryParameters.PageNumber;
+                int pageSize = queryParameters.PageSize;
                 string status = queryParameters.status;
                 string sortBy = queryParameters.sortBy;
                 // Only "synono" maps to "0". Every other value, null included, maps to "1", so
