@@ -1,6 +1,5 @@
 using DataLayer.Models.ApiSettings;
 using DataLayer.Models.Child.User;
-using DataLayer.Models.Company;
 using DataLayer.Models.Master.Company;
 using DataLayer.Models.Master.Course_Admin;
 using DataLayer.Models.Master.Inspection_Driver;
@@ -17,7 +16,6 @@ using System.Linq;
 using System.Security.Claims;
 using System.Net.Mail;
 using Microsoft.AspNetCore.Http;
-using DataLayer.Models.Master.Sub_admin;
 using Microsoft.Extensions.Logging;
 
 namespace BusinessRepository.Services.Auth

@@ -9,7 +9,6 @@ using DataLayer.IRepository;
 using DataLayer.Models.Child.Repair;
 using DataLayer.Models.Response.Invoice;
 using DataLayer.RepositoryFlow;
-using DataLayer.Services.UserServices;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Quartz;

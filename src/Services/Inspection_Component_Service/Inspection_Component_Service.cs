@@ -12,7 +12,6 @@ using DataLayer.Models.CheckList;
 using DataLayer.Models.Child.Repair;
 using DataLayer.Models.Master.Inspection_Driver;
 using DataLayer.Models.Request.Checklist;
-using DataLayer.Models.Response.Checklist;
 using DataLayer.RepositoryFlow;
 using Microsoft.EntityFrameworkCore;
 using System;

@@ -6,7 +6,6 @@ using DataLayer.Models.Request.Subscriber;
 using System.Threading.Tasks;
 using Stripe;
 using Microsoft.Extensions.Configuration;
-using DataLayer.Models.Request.User;
 using Microsoft.Extensions.Logging;
 using DataLayer.Models;
 using DataLayer.Common;

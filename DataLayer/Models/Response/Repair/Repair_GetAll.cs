@@ -1,0 +1,15 @@
+namespace DataLayer.Models.Response.Repair
+{
+    public class Repair_GetAll
+    {
+        public int id { get; set; }
+        public string repair_refno { get; set; }
+        public string inspection_id { get; set; }
+        public int user_id { get; set; }
+        public string vehicle_no { get; set; }
+        public int status { get; set; }
+        public DateTime? start_date { get; set; }
+        public DateTime? end_date { get; set; }
+        public DateTime? created_at { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BusinessRepository.IServices.ICronJob
+{
+    public interface ICronJob
+    {
+        Task UpdateCartStatusDaily();
+    }
+}

@@ -1,0 +1,30 @@
+/*
+ * The other half of CronJobService: the daily update of the repair cart. A repair that has been
+ * billed on an invoice and is not yet closed is marked completed.
+ */
+using BusinessRepository.IServices.ICronJob;
+using BusinessRepository.Services.Data;
+using DataLayer.Models.Child.Repair;
+using Microsoft.EntityFrameworkCore;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace BusinessRepository.Services.CronJobs
+{
+    public partial class CronJobService : ICronJob
+    {
+        public async Task UpdateCartStatusDaily()
+        {
+            using var context = await new DatabaseConnectionService().CreateCompanyDbContextAsync(null);
+            var invoiced = context.Invoices.Select(i => i.repair_id);
+            var repairs = await context.Set<Repair_System>()
+                .Where(r => r.completed_at == null && invoiced.Contains(r.id)).ToListAsync();
+            foreach (var repair in repairs)
+            {
+                repair.completed_at = DateTime.UtcNow;
+            }
+            await context.SaveChangesAsync();
+        }
+    }
+}
