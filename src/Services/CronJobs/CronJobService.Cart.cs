@@ -18,7 +18,7 @@ namespace BusinessRepository.Services.CronJobs
         {
             using var context = await new DatabaseConnectionService().CreateCompanyDbContextAsync(null);
             var invoiced = context.Invoices.Select(i => i.repair_id);
-            var repairs = await context.Set<Repair_System>()
+            var repairs = await context.Repairs
                 .Where(r => r.completed_at == null && invoiced.Contains(r.id)).ToListAsync();
             foreach (var repair in repairs)
             {
