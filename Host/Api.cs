@@ -63,6 +63,6 @@ public static class Api
     {
         if (result is not ITuple tuple) return result;
         var names = returned.GetCustomAttribute<TupleElementNamesAttribute>()?.TransformNames;
-        return Enumerable.Range(0, tuple.Length).ToDictionary(i => names?[i] ?? "Item" + (i + 1), i => tuple[i]);
+        return System.Linq.Enumerable.Range(0, tuple.Length).ToDictionary(i => names?[i] ?? "Item" + (i + 1), i => tuple[i]);
     }
 }

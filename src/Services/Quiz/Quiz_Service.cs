@@ -204,7 +204,7 @@ namespace BusinessRepository.Services.Quiz
                         .Skip((queryParameters.Page - 1) * queryParameters.PageSize)
                         .Take(queryParameters.PageSize);
                     int pageCount = (int)Math.Ceiling(totalCount / (double)queryParameters.PageSize);
-                    totalPages = Enumerable.Range(1, pageCount).ToList();
+                    totalPages = System.Linq.Enumerable.Range(1, pageCount).ToList();
                 }
                 else if (totalCount > 0)
                 {

@@ -13,6 +13,9 @@ namespace DataLayer.Models.Child.User
         public string Email { get; set; }
         public int company_Id { get; set; }
         public string Role { get; set; }
+        public string PhoneNumber { get; set; }
+        public string ProfilePhoto { get; set; }
+        public bool status { get; set; } = true;
         [NotMapped]
         public string Message { get; set; }
         [NotMapped]

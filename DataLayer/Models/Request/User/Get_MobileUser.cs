@@ -1,0 +1,7 @@
+namespace DataLayer.Models.Request.User
+{
+    public class Get_MobileUser
+    {
+        public int id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DataLayer.Models.Request.User
+{
+    public class User_Request
+    {
+        public int id { get; set; }
+    }
+}
