@@ -19,6 +19,7 @@ namespace DataLayer.Data
         public virtual DbSet<DataLayer.Models.Master.Inspection_Driver.Inspection_Master> InspectionMasters { get; set; }
         public virtual DbSet<DataLayer.Models.Equipment.Employee> Employees { get; set; }
         public virtual DbSet<DataLayer.Models.Child.Repair.Repair_System> Repairs { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Repair.Inspection_Components> Inspection_Components { get; set; }
         public virtual DbSet<DataLayer.Models.Child.Repair.RepairComponents> RepairComponents { get; set; }
         public virtual DbSet<DataLayer.Models.Child.Invoice.Invoice_repaircomponents> Invoice_repaircomponents { get; set; }
     }

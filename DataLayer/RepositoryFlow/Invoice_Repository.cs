@@ -10,7 +10,7 @@ namespace DataLayer.RepositoryFlow
     /// <summary>Invoice reads and status changes of a company database; T is the model the caller works with.</summary>
     public class Invoice_Repository<T> where T : class
     {
-        private readonly Child_dbcontext _context;
+        protected readonly Child_dbcontext _context;
 
         public Invoice_Repository(Child_dbcontext context)
         {
@@ -42,12 +42,18 @@ namespace DataLayer.RepositoryFlow
             var query = _context.Invoices.AsNoTracking().Where(i => i.user_id == queryParameters.user_id);
             if (queryParameters.status.HasValue)
                 query = query.Where(i => i.status == queryParameters.status.Value);
-            if (!string.IsNullOrWhiteSpace(queryParameters.SearchTerm))
-                query = query.Where(i => i.invoice_refno.Contains(queryParameters.SearchTerm));
+            return await Page(query, queryParameters.SearchTerm, queryParameters.PageNumber, queryParameters.PageSize);
+        }
+
+        /// <summary>One page, newest first, of the invoices whose reference number holds the search term.</summary>
+        protected static async Task<(List<Invoice_GetAll>, int)> Page(IQueryable<Invoice_Creation> query, string searchTerm, int pageNumber, int pageSize)
+        {
+            if (!string.IsNullOrWhiteSpace(searchTerm))
+                query = query.Where(i => i.invoice_refno.Contains(searchTerm));
 
             int total = await query.CountAsync();
-            int pageSize = queryParameters.PageSize > 0 ? queryParameters.PageSize : 10;
-            int page = queryParameters.PageNumber > 0 ? queryParameters.PageNumber : 1;
+            pageSize = pageSize > 0 ? pageSize : 10;
+            int page = pageNumber > 0 ? pageNumber : 1;
             var items = await query
                 .OrderByDescending(i => i.id)
                 .Skip((page - 1) * pageSize)
@@ -70,8 +76,12 @@ namespace DataLayer.RepositoryFlow
         /// <summary>The invoice with its log when it belongs to the user; null otherwise.</summary>
         public async Task<Invoice_GetById> GetInvoiceuserById(int invoice_id, int user_id)
         {
-            var invoice = await _context.Invoices.AsNoTracking()
-                .FirstOrDefaultAsync(i => i.id == invoice_id && i.user_id == user_id);
+            return await WithLog(await _context.Invoices.AsNoTracking()
+                .FirstOrDefaultAsync(i => i.id == invoice_id && i.user_id == user_id));
+        }
+
+        protected async Task<Invoice_GetById> WithLog(Invoice_Creation invoice)
+        {
             if (invoice == null) return null;
             return new Invoice_GetById
             {

@@ -21,5 +21,9 @@ namespace DataLayer.Models.Master.Company
 
         [NotMapped]
         public string domain_name { get => DomainName; set => DomainName = value; }
+
+        /// <summary>2 when the company is disabled (Status false), else 1.</summary>
+        [NotMapped]
+        public int status => Status == false ? 2 : 1;
     }
 }

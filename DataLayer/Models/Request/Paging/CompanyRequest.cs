@@ -10,7 +10,7 @@ namespace DataLayer.Models.Request.Paging
         public string statuscurrent { get; set; }
         public string SortBy { get; set; }
         public string sortBy { get; set; }
-        public string Type { get; set; }
+        public int? Type { get; set; }
         public string type { get; set; }
         public bool? isPublic { get; set; }
         public int SubCategoryId { get; set; }
