@@ -52,7 +52,7 @@ public partial class Program
         builder.Services.AddQuartz(q =>
         {
             var job = new JobKey(nameof(CronJobService));
-            q.AddJob<CronJobService>(job);
+            q.AddJob<CronJobService>(job, j => { });
             q.AddTrigger(t => t.ForJob(job).WithCronSchedule("0 0 0 * * ?"));
         });
         builder.Services.AddQuartzHostedService();

@@ -47,6 +47,9 @@ using BusinessRepository.Services.Trip_Driver;
 using BusinessRepository.Services.Truck_Detail;
 using BusinessRepository.Services.Tutorial;
 using BusinessRepository.Services.Tutorial.User;
+using DataLayer.Context;
+using DataLayer.Models.Authentication.User;
+using Microsoft.AspNetCore.Identity;
 
 public static class Services
 {
@@ -77,5 +80,8 @@ public static class Services
         services.AddScoped<ITruck_Service, Truck_Service>();
         services.AddScoped<ITutorial_Service, Tutorial_Service>();
         services.AddScoped<IUser_Management, User_Management>();
+        services.AddScoped<Email_Notification_Service>();
+        services.AddDbContext<UserDbContext>();
+        services.AddIdentityCore<ApplicationUser>().AddRoles<IdentityRole<int>>().AddEntityFrameworkStores<UserDbContext>();
     }
 }
