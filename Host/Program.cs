@@ -77,12 +77,12 @@ public partial class Program
         return app;
     }
 
-    /// <summary>Runs the shipped schema scripts (tables, then the procedures as functions); each is idempotent.</summary>
+    /// <summary>Runs the shipped schema scripts (tables, the procedures as functions, then the seeded roles); each is idempotent.</summary>
     public static async Task ApplySchemaAsync()
     {
         await using var connection = new NpgsqlConnection(DbSettings.ConnectionString);
         await connection.OpenAsync();
-        foreach (var file in new[] { "tables.sql", "procedures.sql" })
+        foreach (var file in new[] { "tables.sql", "procedures.sql", "data.sql" })
         {
             var path = Path.Combine(AppContext.BaseDirectory, "Schema", file);
             if (!File.Exists(path)) continue;
