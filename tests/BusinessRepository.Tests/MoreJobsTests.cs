@@ -1,0 +1,173 @@
+using BusinessRepository.IServices.ICompany;
+using BusinessRepository.IServices.ICourse;
+using BusinessRepository.IServices.INotification;
+using BusinessRepository.IServices.IPricingPlan_Service;
+using BusinessRepository.IServices.IProduct;
+using BusinessRepository.IServices.IQuiz;
+using BusinessRepository.IServices.ITrip_Details;
+using BusinessRepository.IServices.IUserManagement;
+using BusinessRepository.IServices.Otp;
+using DataLayer.DBContext;
+using DataLayer.Models;
+using DataLayer.Models.Master.user;
+using DataLayer.Models.Master.Company;
+using DataLayer.Models.Request.Course_Admin;
+using DataLayer.Models.Request.Courses;
+using DataLayer.Models.Request.Notification;
+using DataLayer.Models.Request.Paging;
+using DataLayer.Models.Request.Price;
+using DataLayer.Models.Request.Product_Details;
+using DataLayer.Models.Request.Quiz_Request;
+using DataLayer.Models.Request.Trip;
+using DataLayer.Models.Request.Tutorial;
+using DataLayer.Models.Request.User;
+using Microsoft.EntityFrameworkCore;
+using Xunit;
+
+namespace BusinessRepository.Tests
+{
+    [Collection("app")]
+    public class MoreJobsTests
+    {
+        private readonly AppFixture app;
+
+        public MoreJobsTests(AppFixture app) => this.app = app;
+
+        [Fact]
+        public async Task Course_admin_is_created_and_listed()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<ICourse_Service>(scope);
+            var admin = await service.CreateCourseAdmin(new Course_Createquest { courseadmin_name = "Cora", email = "cora@mail.test", phone = "555-0202", status = true });
+
+            var (items, total) = await service.GetCourseAdminsAsync(new CompanyRequest { SearchTerm = "Cora" });
+
+            Assert.NotNull(await service.GetByCourseAdminIdNormal(admin.Courseadmin_id));
+            Assert.True(total >= 1);
+            Assert.NotEmpty(items);
+        }
+
+        [Fact]
+        public async Task Quiz_is_created_read_and_soft_deleted()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<IQuiz_Service>(scope);
+            var courses = app.Get<ICourse_Service>(scope);
+            var admin = await courses.CreateCourseAdmin(new Course_Createquest { courseadmin_name = "Quinn", email = "quinn@mail.test", phone = "555-0404", status = true });
+            var course = await courses.CreateCourse(new Create_Coursescs { courseadmin_id = admin.Courseadmin_id, course_name = "Safe driving" });
+            var quiz = await service.CreateQuiz(new Quiz_Create { courseadmin_id = admin.Courseadmin_id, course_id = course.CourseId, quiz_title = "Road signs", pass_percentage = 60 });
+
+            var read = await service.GetQuizById(quiz.QuizId, admin.Courseadmin_id);
+            var deleted = await service.DeleteQuiz(quiz.QuizId, admin.Courseadmin_id);
+
+            Assert.NotNull(read);
+            Assert.True(deleted);
+            Assert.Null(await service.GetQuizById(quiz.QuizId, admin.Courseadmin_id));
+        }
+
+        [Fact]
+        public async Task Product_is_created_and_paged()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<IProduct_Service>(scope);
+            await service.CreateProduct(new Product_Create { prod_name = "Tyre gauge", prod_description = "Digital" });
+
+            var (items, total) = await service.GetProductsAsync(new Product_pagiingReqeust { SearchTerm = "Tyre gauge", PageNumber = 1, PageSize = 10 });
+
+            Assert.Single(items);
+            Assert.Equal(1, total);
+        }
+
+        [Fact]
+        public async Task Price_plan_is_created_read_and_deleted()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<IPricePlan>(scope);
+            var plan = await service.CreatePricePlan(new Create_Priceplan { pricing_plan_title = "Starter", pricing_plan_price = 9.99m, pricing_plan_duration = 30, type = "month" });
+
+            var read = await service.GetByPlanIdNormal(plan.id);
+            var deleted = await service.DeletePricingPlanAsync(plan.id);
+
+            Assert.Equal("Starter", read.pricing_plan_title);
+            Assert.True(deleted);
+        }
+
+        [Fact]
+        public async Task Trip_is_created_and_read()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<ITrip_Service>(scope);
+            var trip = await service.CreateTrip(new TripCreate_Request { Customername = "Acme Foods", Startlocation = "Depot", Droplocation = "Store 4", Traveldate = DateTime.Today }, "acme");
+
+            var read = await service.GetTripById(trip.Tripid, "acme");
+
+            Assert.NotNull(read);
+        }
+
+        [Fact]
+        public async Task Notification_is_stored_listed_for_its_receiver_and_marked_read()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<INotificationService>(scope);
+            using (var db = DBContext.GetDbContext("acme"))
+            {
+                db.Users.AddRange(new Users { UserId = 4241, UserName = "Dispatcher" }, new Users { UserId = 4242, UserName = "Driver" });
+                await db.SaveChangesAsync();
+            }
+            await service.CreateMobile_notification(new Create_Mobnotification { Title = "Trip assigned", Description = "Trip 12", FromUserId = 4241, ToUserId = 4242, Status = "false", ToUserMail = "rx@mail.test" }, "acme");
+
+            var listed = await service.GetNotificationsByToUserAsync(4242, "acme");
+            var marked = await service.UpdatenotificationStatus(4242, "acme");
+
+            Assert.Single(listed);
+            Assert.True(marked);
+        }
+
+        [Fact]
+        public async Task Company_status_is_changed_and_a_missing_status_is_refused()
+        {
+            int id;
+            using (var db = new DataContext())
+            {
+                var company = new company { CompanyName = "Acme", DomainName = "acme", Status = true };
+                db.Companies.Add(company);
+                await db.SaveChangesAsync();
+                id = company.Id;
+            }
+            using var scope = app.Scope();
+            var service = app.Get<ICompany_Service>(scope);
+
+            Assert.True(await service.UpdateCompanyStatus(new Update_Status { Id = id, Status = false }));
+            Assert.False(await service.UpdateCompanyStatus(new Update_Status { Id = id, Status = null }));
+            Assert.Equal(2, (await service.GetByCompanyIdNormal(id)).status);
+        }
+
+        [Fact]
+        public async Task Otp_is_stored_for_the_user_and_a_wrong_one_is_refused()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<IOTPService>(scope);
+            var otp = await service.GenerateOTPAsync(31);
+
+            using var db = new NORVATIAOnlineLearningContext();
+            Assert.True(await db.OtpVerifications.AnyAsync(o => o.UserId == 31 && o.Otp == otp));
+            Assert.False(await service.ValidateOTPAsync(31, "0000"));
+        }
+
+        [Fact]
+        public async Task User_with_a_taken_email_or_phone_is_refused()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<IUser_Management>(scope);
+            var request = new Service_Request { name = "Sam", Email = "sam@mail.test", PhoneNumber = "555-0303", Password = "Secret#123", RoleName = Enumerable.Constant.ServiceManager };
+            await service.Createservice(request, "acme");
+
+            var samePhone = await service.Createservice(request, "acme");
+            request.PhoneNumber = "555-0304";
+            var sameEmail = await service.Createservice(request, "acme");
+
+            Assert.Equal("Phone number is already taken.", samePhone.Message);
+            Assert.Equal("Email is already taken.", sameEmail.Message);
+        }
+    }
+}
