@@ -1,0 +1,93 @@
+using System.Net.WebSockets;
+using System.Text;
+using BusinessRepository.IServices.IChecklist;
+using BusinessRepository.IServices.ISubscription_Plan;
+using BusinessRepository.IServices.ITrip_Driver;
+using BusinessRepository.Services.Data;
+using BusinessRepository.Services.Notification;
+using DataLayer.Models.Child.Inspection;
+using DataLayer.Models.Master.Trip_Driver;
+using DataLayer.Models.Request.Paging;
+using DataLayer.Models.Request.Subscription_PlanReq;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace BusinessRepository.Tests
+{
+    [Collection("app")]
+    public class HostAndDriverTests
+    {
+        private readonly AppFixture app;
+
+        public HostAndDriverTests(AppFixture app) => this.app = app;
+
+        [Fact]
+        public async Task Service_method_is_called_over_http_and_answers_json()
+        {
+            using var http = new HttpClient();
+            var answer = await http.PostAsync(app.BaseUrl + "/api/ITutorial_Service/GetByTutorialIdNormal",
+                new StringContent("{\"id\": 987654}", Encoding.UTF8, "application/json"));
+            var missing = await http.PostAsync(app.BaseUrl + "/api/INoSuch_Service/Get", new StringContent("{}", Encoding.UTF8, "application/json"));
+
+            Assert.True(answer.IsSuccessStatusCode);
+            Assert.Equal("null", await answer.Content.ReadAsStringAsync());
+            Assert.Equal(404, (int)missing.StatusCode);
+        }
+
+        [Fact]
+        public async Task Message_reaches_the_user_connected_over_the_websocket()
+        {
+            using var client = new ClientWebSocket();
+            await client.ConnectAsync(new Uri(app.BaseUrl.Replace("http", "ws") + "/ws?userId=driver-7"), CancellationToken.None);
+            await Task.Delay(200);
+
+            await app.App.Services.GetRequiredService<WebSocketHandler>().SendMessageAsync("driver-7", "Trip 12 assigned");
+            var buffer = new byte[256];
+            var received = await client.ReceiveAsync(buffer, new CancellationTokenSource(5000).Token);
+
+            Assert.Equal("Trip 12 assigned", Encoding.UTF8.GetString(buffer, 0, received.Count));
+        }
+
+        [Fact]
+        public async Task Own_driver_trip_is_listed_by_the_mobile_procedure()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<ITrip_OwnDriver>(scope);
+            var trip = await service.CreateTripDriver(new Trip_CreatedOwn { Trip_No = "OWN-1", Driverid = 5150, Startlocation = "Yard", Droplocation = "Port", TripStatus = "Pending" });
+
+            var (trips, count) = await service.GetTripallmobile(5150);
+
+            Assert.Equal(trip.Id, Assert.Single(trips).Tripid);
+            Assert.Equal(1, count);
+        }
+
+        [Fact]
+        public async Task Subscription_plan_is_created_with_its_price()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<ISubscriptionplan_Service>(scope);
+            var plan = await service.CreateSubPricePlan(new Subscription_Create { Subname = "Fleet 10", Clientcode = "F10", Amount = 49m, Tripcount = 10 });
+
+            var read = await service.GetByPlanIdNormal(plan.Subid);
+
+            Assert.Equal("Fleet 10", read.Subname);
+        }
+
+        [Fact]
+        public async Task Inspections_are_listed_by_status()
+        {
+            using (var db = await new DatabaseConnectionService().CreateCompanyDbContextAsync("acme"))
+            {
+                db.Users_.Add(new Child_User { id = 61, user_name = "Ivy" });
+                db.Inspections.Add(new Inspection_Creation { inspection_id = "INS-61", user_id = 61, status = 7, vehicle_no = "VIN61" });
+                await db.SaveChangesAsync();
+            }
+            using var scope = app.Scope();
+
+            var (items, count) = await app.Get<IChecklist_Service>(scope).GetInspectionListAsync(new CompanyRequest { Type = 7 }, "acme");
+
+            Assert.Equal(1, count);
+            Assert.Single(items);
+        }
+    }
+}
