@@ -13,7 +13,7 @@ namespace DataLayer.Services
     /// </summary>
     public partial class Generic_Pattern
     {
-        private static Child_dbcontext CompanyContext() =>
+        internal static Child_dbcontext CompanyContext() =>
             new Child_dbcontext(new DbContextOptionsBuilder<Child_dbcontext>().UseSqlServer(DbSettings.ConnectionString).Options);
 
         public async Task<RepairComponents> CreateRepairComponent(RepairComponents_Create request, int repair_id, string domainname)

@@ -1,5 +1,4 @@
 using DataLayer.Context;
-using DataLayer.Data;
 using DataLayer.Models.Child.User;
 using DataLayer.Models.Master.Company;
 using DataLayer.Models.Master.Super_admin;
@@ -242,7 +241,7 @@ namespace DataLayer.Repositories.Authentication.User
         /// </summary>
         public async Task<(int totalCount, int einCount, int vinCount, RepairStatusCounts repairStatusCounts)> Servicedashboard(string domainname)
         {
-            using var context = new Child_dbcontext(new DbContextOptionsBuilder<Child_dbcontext>().UseSqlServer(DbSettings.ConnectionString).Options);
+            using var context = DataLayer.Services.Generic_Pattern.CompanyContext();
             var repairs = await context.Repairs.AsNoTracking().Select(r => new { r.vehicle_no, r.status }).ToListAsync();
             var vin = repairs.Count(r => !string.IsNullOrEmpty(r.vehicle_no));
             var counts = new RepairStatusCounts
