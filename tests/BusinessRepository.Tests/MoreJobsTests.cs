@@ -1,6 +1,8 @@
 using BusinessRepository.IServices.ICompany;
 using BusinessRepository.IServices.ICourse;
+using BusinessRepository.IServices.IMarketplace;
 using BusinessRepository.IServices.INotification;
+using BusinessRepository.IServices.ISubscribers;
 using BusinessRepository.IServices.IPricingPlan_Service;
 using BusinessRepository.IServices.IProduct;
 using BusinessRepository.IServices.IQuiz;
@@ -18,6 +20,7 @@ using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Request.Price;
 using DataLayer.Models.Request.Product_Details;
 using DataLayer.Models.Request.Quiz_Request;
+using DataLayer.Models.Request.Subscriber;
 using DataLayer.Models.Request.Trip;
 using DataLayer.Models.Request.Tutorial;
 using DataLayer.Models.Request.User;
@@ -168,6 +171,44 @@ namespace BusinessRepository.Tests
 
             Assert.Equal("Phone number is already taken.", samePhone.Message);
             Assert.Equal("Email is already taken.", sameEmail.Message);
+        }
+    
+
+        [Fact]
+        public async Task Marketplace_lists_only_the_published_courses_of_an_admin()
+        {
+            using var scope = app.Scope();
+            var courses = app.Get<ICourse_Service>(scope);
+            var admin = await courses.CreateCourseAdmin(new Course_Createquest { courseadmin_name = "Mia", email = "mia@mail.test", phone = "555-0505", status = true });
+            var published = await courses.CreateCourse(new Create_Coursescs { courseadmin_id = admin.Courseadmin_id, course_name = "Load securing" });
+            await courses.CreateCourse(new Create_Coursescs { courseadmin_id = admin.Courseadmin_id, course_name = "Draft" });
+            using (var db = DBContext.GetDbContext("acme"))
+            {
+                var course = db.Course_Creation.Single(c => c.CourseId == published.CourseId);
+                course.IsPublish = true;
+                course.Course_Name = "Load securing";
+                course.Course_Type_Id = 2;
+                await db.SaveChangesAsync();
+            }
+
+            var listed = await app.Get<IMarketplace_Service>(scope).GetCoursesByAdminIdAsync(admin.Courseadmin_id, 2);
+
+            Assert.Equal("Load securing", Assert.Single(listed).Course_Name);
+        }
+
+        [Fact]
+        public async Task Subscriber_is_not_stored_when_the_payment_is_not_made()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<ISubscribers_Service>(scope);
+            var plans = app.Get<IPricePlan>(scope);
+            var plan = await plans.CreatePricePlan(new Create_Priceplan { pricing_plan_title = "Driver monthly", pricing_plan_price = 10m, pricing_plan_duration = 30 });
+            await plans.UpdatePlanStatus(new Update_Status { product_id = plan.id, status = 10 });
+
+            var refused = await Assert.ThrowsAnyAsync<Exception>(() => service.CreateSubscriptionUser(new PaymentCompleteRequest { email = "sub@mail.test", intentId = "pi_unpaid", plan_id = plan.id, amount = 10m }, "acme"));
+
+            Assert.DoesNotContain("plan", refused.Message);
+            Assert.Empty(await service.GetSubscriptionsByUser(1, "acme"));
         }
     }
 }
