@@ -210,5 +210,18 @@ namespace BusinessRepository.Tests
             Assert.DoesNotContain("plan", refused.Message);
             Assert.Empty(await service.GetSubscriptionsByUser(1, "acme"));
         }
+    
+
+        [Fact]
+        public async Task Deleted_service_manager_loses_the_login_and_the_role()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<IUser_Management>(scope);
+            var created = await service.Createservice(new Service_Request { name = "Vic", Email = "vic@mail.test", PhoneNumber = "555-0606", Password = "Secret#123", RoleName = Enumerable.Constant.ServiceManager }, "acme");
+
+            Assert.True(await service.DeleteServiceAsync(created.id, "acme"));
+            Assert.Null(await app.Get<Microsoft.AspNetCore.Identity.UserManager<DataLayer.Models.Authentication.User.ApplicationUser>>(scope).FindByEmailAsync("vic@mail.test"));
+            Assert.False(await service.DeleteServiceAsync(created.id, "acme"));
+        }
     }
 }

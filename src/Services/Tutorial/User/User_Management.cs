@@ -171,7 +171,7 @@ namespace BusinessRepository.Services.Tutorial.User
                 userResponse.ProfilePhoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
-            var user = new ApplicationUser { UserName = userResponse.Email, Email = userResponse.Email, PhoneNumber = userResponse.PhoneNumber, organization_Id = userResponse.organization_Id };
+            var user = new ApplicationUser { UserName = userResponse.Email, Email = userResponse.Email, PhoneNumber = userResponse.PhoneNumber, organization_Id = userResponse.organization_Id, RoleName = userResponse.RoleName };
 
             if (userResponse != null && userResponse.organization_Id > 0)
             {
@@ -249,7 +249,7 @@ namespace BusinessRepository.Services.Tutorial.User
                 userResponse.ProfilePhoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
-            var user = new ApplicationUser { UserName = userResponse.Email, Email = userResponse.Email, PhoneNumber = userResponse.PhoneNumber, organization_Id = userResponse.organization_Id };
+            var user = new ApplicationUser { UserName = userResponse.Email, Email = userResponse.Email, PhoneNumber = userResponse.PhoneNumber, organization_Id = userResponse.organization_Id, RoleName = userResponse.RoleName };
 
             if (userResponse != null && userResponse.organization_Id > 0)
             {
