@@ -4,6 +4,7 @@
 using BusinessRepository.IServices.IChecklist;
 using BusinessRepository.IServices.ICompany;
 using BusinessRepository.IServices.ICourse;
+using BusinessRepository.IServices.ICronJob;
 using BusinessRepository.IServices.IData;
 using BusinessRepository.IServices.IEmailNotification;
 using BusinessRepository.IServices.IInspection_Components;
@@ -26,6 +27,7 @@ using BusinessRepository.IServices.Otp;
 using BusinessRepository.Services.Checklist;
 using BusinessRepository.Services.Company;
 using BusinessRepository.Services.Course;
+using BusinessRepository.Services.CronJobs;
 using BusinessRepository.Services.Data;
 using BusinessRepository.Services.Email_Notification;
 using BusinessRepository.Services.Inspection_Component_Service;
@@ -80,6 +82,7 @@ public static class Services
         services.AddScoped<ITruck_Service, Truck_Service>();
         services.AddScoped<ITutorial_Service, Tutorial_Service>();
         services.AddScoped<IUser_Management, User_Management>();
+        services.AddScoped<ICronJob, CronJobService>();
         services.AddScoped<Email_Notification_Service>();
         services.AddDbContext<UserDbContext>();
         services.AddIdentityCore<ApplicationUser>().AddRoles<IdentityRole<int>>().AddEntityFrameworkStores<UserDbContext>();

@@ -4,7 +4,7 @@ using BusinessRepository.IServices.IRepair;
 using BusinessRepository.IServices.ITruck_Details;
 using BusinessRepository.IServices.ITutorial;
 using BusinessRepository.IServices.IUserManagement;
-using BusinessRepository.Services.CronJobs;
+using BusinessRepository.IServices.ICronJob;
 using BusinessRepository.Services.IPayment;
 using BusinessRepository.Services.Data;
 using DataLayer;
@@ -141,7 +141,7 @@ namespace BusinessRepository.Tests
             var invoice = await invoices.CreateInvoice(new Invoice_Create { repair_id = repairId, user_id = 1, total_amount = 30m }, "acme");
             var line = await app.Get<IRepairComponent_Service>(scope).CreateInvoicerepaircomponent(new Create_Invoicerepaicomp { repair_component_id = component.id, quantity = 2, unit_price = 15m }, invoice.id, "acme");
 
-            await new CronJobService().UpdateCartStatusDaily();
+            await app.Get<ICronJob>(scope).UpdateCartStatusDaily();
 
             Assert.Equal(30m, line.total_price);
             Assert.Single((await invoices.GetInvoiceById(invoice.id, "acme")).logs);
