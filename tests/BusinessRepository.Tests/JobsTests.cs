@@ -148,5 +148,23 @@ namespace BusinessRepository.Tests
             using var check = await new DatabaseConnectionService().CreateCompanyDbContextAsync("acme");
             Assert.NotNull(check.Repairs.Single(r => r.id == repairId).completed_at);
         }
+    
+
+        [Fact]
+        public async Task Invoice_status_change_is_logged_and_lists_stay_with_their_user()
+        {
+            using var scope = app.Scope();
+            var invoices = app.Get<IInvoice_Service>(scope);
+            var mine = await invoices.CreateInvoice(new Invoice_Create { repair_id = 900, user_id = 901, total_amount = 5m }, "acme");
+            await invoices.CreateInvoice(new Invoice_Create { repair_id = 900, user_id = 902, total_amount = 7m }, "acme");
+
+            await invoices.GetInvoicestatus(new Invoice_Status { id = mine.id, status = 2, modified_by = "clerk" }, "acme");
+            var (paid, count) = await invoices.GetInvoiceuserbased(new Invoice_Paging { user_id = 901, status = 2 }, "acme");
+
+            Assert.Equal(mine.id, Assert.Single(paid).id);
+            Assert.Equal(1, count);
+            Assert.Equal(2, (await invoices.GetInvoiceuserById(mine.id, 901, "acme")).logs.Count);
+            Assert.Null(await invoices.GetInvoiceuserById(mine.id, 902, "acme"));
+        }
     }
 }
