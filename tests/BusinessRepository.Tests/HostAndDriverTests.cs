@@ -1,11 +1,13 @@
 using System.Net.WebSockets;
 using System.Text;
 using BusinessRepository.IServices.IChecklist;
+using BusinessRepository.IServices.IInspection_Driver;
 using BusinessRepository.IServices.ISubscription_Plan;
 using BusinessRepository.IServices.ITrip_Driver;
 using BusinessRepository.Services.Data;
 using BusinessRepository.Services.Notification;
 using DataLayer.Models.Child.Inspection;
+using DataLayer.Models.Master.Inspection_Driver;
 using DataLayer.Models.Master.Trip_Driver;
 using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Request.Subscription_PlanReq;
@@ -88,6 +90,23 @@ namespace BusinessRepository.Tests
 
             Assert.Equal(1, count);
             Assert.Single(items);
+        }
+    
+
+        [Fact]
+        public async Task Own_driver_inspection_comment_is_updated_and_an_unknown_one_is_refused()
+        {
+            using (var db = await new DatabaseConnectionService().CreateCompanyDbContextAsync("acme"))
+            {
+                db.InspectionMasters.Add(new Inspection_Master { inspection_id = "OWN-INS-1", user_id = 5150, status = 1 });
+                await db.SaveChangesAsync();
+            }
+            using var scope = app.Scope();
+            var service = app.Get<IInspection_OwnDriver>(scope);
+
+            Assert.True(await service.UpdateOverallCommentAsync("OWN-INS-1", "Left mirror cracked"));
+            Assert.False(await service.UpdateOverallCommentAsync("OWN-INS-404", "none"));
+            Assert.Equal("Left mirror cracked", (await service.GetInspectionchheckId("OWN-INS-1")).overall_comment);
         }
     }
 }
