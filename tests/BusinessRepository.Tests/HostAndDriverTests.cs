@@ -4,10 +4,13 @@ using BusinessRepository.IServices.IChecklist;
 using BusinessRepository.IServices.IInspection_Driver;
 using BusinessRepository.IServices.ISubscription_Plan;
 using BusinessRepository.IServices.ITrip_Driver;
+using BusinessRepository.Services.Auth;
 using BusinessRepository.Services.Data;
 using BusinessRepository.Services.Notification;
 using DataLayer.Models.Child.Inspection;
+using DataLayer.Models.Master.Company;
 using DataLayer.Models.Master.Inspection_Driver;
+using DataLayer.Models.Master.Super_admin;
 using DataLayer.Models.Master.Trip_Driver;
 using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Request.Subscription_PlanReq;
@@ -107,6 +110,34 @@ namespace BusinessRepository.Tests
             Assert.True(await service.UpdateOverallCommentAsync("OWN-INS-1", "Left mirror cracked"));
             Assert.False(await service.UpdateOverallCommentAsync("OWN-INS-404", "none"));
             Assert.Equal("Left mirror cracked", (await service.GetInspectionchheckId("OWN-INS-1")).overall_comment);
+        }
+    
+
+        [Fact]
+        public async Task Token_of_a_disabled_company_is_refused_and_an_unknown_id_passes()
+        {
+            int disabled;
+            using (var db = new DataContext())
+            {
+                var company = new company { CompanyName = "Closed Ltd", DomainName = "closed", Status = false };
+                db.Companies.Add(company);
+                await db.SaveChangesAsync();
+                disabled = company.Id;
+            }
+            var auth = new AuthUtils();
+            using var http = new HttpClient();
+
+            async Task<HttpResponseMessage> Call(int id)
+            {
+                var request = new HttpRequestMessage(HttpMethod.Post, app.BaseUrl + "/api/ITutorial_Service/GetByTutorialIdNormal") { Content = new StringContent("{\"id\": 1}", Encoding.UTF8, "application/json") };
+                request.Headers.TryAddWithoutValidation("Authorization", auth.GenerateJwtToken(new superadmins { super_admin_id = id, name = "root", role = "SuperAdmin" }));
+                return await http.SendAsync(request);
+            }
+
+            var refused = await Call(disabled);
+            Assert.Equal(401, (int)refused.StatusCode);
+            Assert.Equal("Account Disabled, Contact Admin...", await refused.Content.ReadAsStringAsync());
+            Assert.True((await Call(987654)).IsSuccessStatusCode);
         }
     }
 }
