@@ -114,7 +114,7 @@ namespace BusinessRepository.Tests
     
 
         [Fact]
-        public async Task Token_of_a_disabled_company_is_refused_and_an_unknown_id_passes()
+        public async Task Token_of_a_disabled_company_is_refused_with_or_without_its_scheme_and_an_unknown_id_passes()
         {
             int disabled;
             using (var db = new DataContext())
@@ -127,16 +127,17 @@ namespace BusinessRepository.Tests
             var auth = new AuthUtils();
             using var http = new HttpClient();
 
-            async Task<HttpResponseMessage> Call(int id)
+            async Task<HttpResponseMessage> Call(int id, string scheme = "Bearer ")
             {
                 var request = new HttpRequestMessage(HttpMethod.Post, app.BaseUrl + "/api/ITutorial_Service/GetByTutorialIdNormal") { Content = new StringContent("{\"id\": 1}", Encoding.UTF8, "application/json") };
-                request.Headers.TryAddWithoutValidation("Authorization", auth.GenerateJwtToken(new superadmins { super_admin_id = id, name = "root", role = "SuperAdmin" }));
+                request.Headers.TryAddWithoutValidation("Authorization", scheme + auth.GenerateJwtToken(new superadmins { super_admin_id = id, name = "root", role = "SuperAdmin" }));
                 return await http.SendAsync(request);
             }
 
             var refused = await Call(disabled);
             Assert.Equal(401, (int)refused.StatusCode);
             Assert.Equal("Account Disabled, Contact Admin...", await refused.Content.ReadAsStringAsync());
+            Assert.Equal(401, (int)(await Call(disabled, "")).StatusCode);
             Assert.True((await Call(987654)).IsSuccessStatusCode);
         }
     }

@@ -33,7 +33,7 @@ namespace BusinessRepository.Services.Auth
                 JwtSecurityToken jwtToken;
                 try
                 {
-                    handler.ValidateToken(token, validationParameters, out var validatedToken);
+                    handler.ValidateToken(token.ToString().Replace("Bearer ", ""), validationParameters, out var validatedToken);
                     jwtToken = validatedToken as JwtSecurityToken;
                 }
                 catch (SecurityTokenException)
