@@ -1,5 +1,6 @@
 using System.Net.WebSockets;
 using System.Text;
+using Microsoft.AspNetCore.SignalR.Client;
 using BusinessRepository.IServices.IChecklist;
 using BusinessRepository.IServices.IInspection_Driver;
 using BusinessRepository.IServices.ISubscription_Plan;
@@ -139,6 +140,26 @@ namespace BusinessRepository.Tests
             Assert.Equal("Account Disabled, Contact Admin...", await refused.Content.ReadAsStringAsync());
             Assert.Equal(401, (int)(await Call(disabled, "")).StatusCode);
             Assert.True((await Call(987654)).IsSuccessStatusCode);
+        }
+    
+
+        [Fact]
+        public async Task Hub_notification_reaches_the_signed_in_user()
+        {
+            var auth = new AuthUtils();
+            HubConnection Connect(int id) => new HubConnectionBuilder()
+                .WithUrl(app.BaseUrl + "/hubs/trip", o => o.AccessTokenProvider = () => Task.FromResult(auth.GenerateJwtToken(new superadmins { super_admin_id = id, name = "user" + id, role = "Driver" })))
+                .Build();
+            await using var dispatcher = Connect(880001);
+            await using var driver = Connect(880002);
+            var received = new TaskCompletionSource<string>();
+            driver.On<string>("ReceiveNotification", m => received.TrySetResult(m));
+            await dispatcher.StartAsync();
+            await driver.StartAsync();
+
+            await dispatcher.InvokeAsync("SendNotification", "880002", "Trip 14 assigned");
+
+            Assert.Equal("Trip 14 assigned", await received.Task.WaitAsync(TimeSpan.FromSeconds(5)));
         }
     }
 }
