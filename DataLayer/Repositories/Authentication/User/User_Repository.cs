@@ -74,13 +74,16 @@ namespace DataLayer.Repositories.Authentication.User
         }
 
         public async Task<(List<Get_Driver>, int)> GetAllUsersAsync(User_GetallId paging, string domainname) =>
-            await Page(u => u.Role == Enumerable.Constant.Driver, paging, u => new Get_Driver { id = u.id, name = u.name, Email = u.Email, PhoneNumber = u.PhoneNumber, Role = u.Role, status = u.status, ProfilePhoto = u.ProfilePhoto });
+            await Page(u => u.Role == Enumerable.Constant.Driver, paging, Row<Get_Driver>());
 
         public async Task<(List<Get_AllFleet>, int)> GetAllfleetAsync(User_GetallId paging, string domainname) =>
-            await Page(u => u.Role != Enumerable.Constant.Driver && u.Role != Enumerable.Constant.ServiceManager, paging, u => new Get_AllFleet { id = u.id, name = u.name, Email = u.Email, PhoneNumber = u.PhoneNumber, Role = u.Role, status = u.status, ProfilePhoto = u.ProfilePhoto });
+            await Page(u => u.Role != Enumerable.Constant.Driver && u.Role != Enumerable.Constant.ServiceManager, paging, Row<Get_AllFleet>());
 
         public async Task<(List<Get_ServiceManager>, int)> GetAllUsersservice(User_GetallId paging, string domainname) =>
-            await Page(u => u.Role == Enumerable.Constant.ServiceManager, paging, u => new Get_ServiceManager { id = u.id, name = u.name, Email = u.Email, PhoneNumber = u.PhoneNumber, Role = u.Role, status = u.status, ProfilePhoto = u.ProfilePhoto });
+            await Page(u => u.Role == Enumerable.Constant.ServiceManager, paging, Row<Get_ServiceManager>());
+
+        private static System.Linq.Expressions.Expression<Func<User_Creation, T>> Row<T>() where T : Get_Users, new() =>
+            u => new T { id = u.id, name = u.name, Email = u.Email, PhoneNumber = u.PhoneNumber, Role = u.Role, status = u.status, ProfilePhoto = u.ProfilePhoto };
 
         private static async Task<(List<T>, int)> Page<T>(System.Linq.Expressions.Expression<Func<User_Creation, bool>> filter, User_GetallId paging,
             System.Linq.Expressions.Expression<Func<User_Creation, T>> select)
@@ -197,7 +200,7 @@ namespace DataLayer.Repositories.Authentication.User
         {
             using var context = new UserDbContext();
             return await context.tbl_users.AsNoTracking().Where(u => u.Role == role).OrderBy(u => u.name)
-                .Select(u => new Get_Users { id = u.id, name = u.name, Email = u.Email, PhoneNumber = u.PhoneNumber, Role = u.Role, status = u.status, ProfilePhoto = u.ProfilePhoto })
+                .Select(Row<Get_Users>())
                 .ToListAsync();
         }
 
