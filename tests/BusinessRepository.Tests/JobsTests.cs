@@ -1,4 +1,5 @@
 using BusinessRepository.IServices.IEmailNotification;
+using BusinessRepository.IServices.IInspection_Components;
 using BusinessRepository.IServices.IInvoice;
 using BusinessRepository.IServices.IRepair;
 using BusinessRepository.IServices.ITruck_Details;
@@ -165,6 +166,24 @@ namespace BusinessRepository.Tests
             Assert.Equal(1, count);
             Assert.Equal(2, (await invoices.GetInvoiceuserById(mine.id, 901, "acme")).logs.Count);
             Assert.Null(await invoices.GetInvoiceuserById(mine.id, 902, "acme"));
+        }
+    
+
+        [Fact]
+        public async Task Inspection_components_are_listed_for_their_inspection_only()
+        {
+            using (var db = await new DatabaseConnectionService().CreateCompanyDbContextAsync("acme"))
+            {
+                db.Inspection_Components.AddRange(
+                    new Inspection_Components { inspection_refid = "INS-C1", component_name = "Tyres" },
+                    new Inspection_Components { inspection_refid = "INS-C2", component_name = "Lights" });
+                await db.SaveChangesAsync();
+            }
+            using var scope = app.Scope();
+
+            var listed = await app.Get<IInspection_Component_Service>(scope).GetAllInspectionComponents("INS-C1", "acme");
+
+            Assert.Equal("Tyres", Assert.Single(listed).component_name);
         }
     }
 }
