@@ -7,6 +7,10 @@ namespace DataLayer.Data
     {
         public Child_dbcontext(DbContextOptions<Child_dbcontext> options) : base(options) { }
 
+        /// <summary>A context on the configured database (DbSettings), which all companies share.</summary>
+        public static Child_dbcontext Create() =>
+            new Child_dbcontext(new DbContextOptionsBuilder<Child_dbcontext>().UseSqlServer(DbSettings.ConnectionString).Options);
+
         public virtual DbSet<DataLayer.Models.Child.Inspection.Inspection_Creation> Inspections { get; set; }
         public virtual DbSet<DataLayer.Models.Child.Inspection.Checklistjson> Checklistjsons { get; set; }
         public virtual DbSet<DataLayer.Models.Child.Inspection.Checklist_Defect> Defects { get; set; }

@@ -51,13 +51,8 @@ namespace DataLayer.RepositoryFlow
             if (!string.IsNullOrWhiteSpace(searchTerm))
                 query = query.Where(i => i.invoice_refno.Contains(searchTerm));
 
-            int total = await query.CountAsync();
-            pageSize = pageSize > 0 ? pageSize : 10;
-            int page = pageNumber > 0 ? pageNumber : 1;
-            var items = await query
+            var rows = query
                 .OrderByDescending(i => i.id)
-                .Skip((page - 1) * pageSize)
-                .Take(pageSize)
                 .Select(i => new Invoice_GetAll
                 {
                     id = i.id,
@@ -68,9 +63,8 @@ namespace DataLayer.RepositoryFlow
                     due_date = i.due_date,
                     total_amount = i.total_amount,
                     status = i.status
-                })
-                .ToListAsync();
-            return (items, total);
+                });
+            return await PaginationUtility<Invoice_GetAll>.GetPagedAsync(rows, pageNumber > 0 ? pageNumber : 1, pageSize > 0 ? pageSize : 10);
         }
 
         /// <summary>The invoice with its log when it belongs to the user; null otherwise.</summary>

@@ -13,12 +13,9 @@ namespace DataLayer.Services
     /// </summary>
     public partial class Generic_Pattern
     {
-        internal static Child_dbcontext CompanyContext() =>
-            new Child_dbcontext(new DbContextOptionsBuilder<Child_dbcontext>().UseSqlServer(DbSettings.ConnectionString).Options);
-
         public async Task<RepairComponents> CreateRepairComponent(RepairComponents_Create request, int repair_id, string domainname)
         {
-            using var context = CompanyContext();
+            using var context = Child_dbcontext.Create();
             var component = new RepairComponents
             {
                 repair_id = repair_id,
@@ -37,7 +34,7 @@ namespace DataLayer.Services
 
         public async Task<RepairComponents> UpdateRepairComponentAsync(RepairComponent_Update request, string domainname)
         {
-            using var context = CompanyContext();
+            using var context = Child_dbcontext.Create();
             var component = await context.RepairComponents.FindAsync(request.id);
             if (component == null)
                 return null;
@@ -55,19 +52,19 @@ namespace DataLayer.Services
 
         public async Task<RepairComponents> GetRepairComponentByIdNormal(int id, string domainname)
         {
-            using var context = CompanyContext();
+            using var context = Child_dbcontext.Create();
             return await context.RepairComponents.AsNoTracking().FirstOrDefaultAsync(c => c.id == id);
         }
 
         public async Task<List<RepairComponents>> GetRepairComponentByRepairId(int repair_id, string domainname)
         {
-            using var context = CompanyContext();
+            using var context = Child_dbcontext.Create();
             return await context.RepairComponents.AsNoTracking().Where(c => c.repair_id == repair_id).OrderBy(c => c.id).ToListAsync();
         }
 
         public async Task<Invoice_repaircomponents> CreateInvoicerepaircomponent(Create_Invoicerepaicomp request, int invoiceid, string domainname)
         {
-            using var context = CompanyContext();
+            using var context = Child_dbcontext.Create();
             var component = await context.RepairComponents.AsNoTracking().FirstOrDefaultAsync(c => c.id == request.repair_component_id);
             if (component == null)
                 return null;
@@ -89,7 +86,7 @@ namespace DataLayer.Services
 
         public async Task<Invoice_repaircomponents> UpdateInvoicerepaircomponent(Update_Invoicerepaicomp request, string domainname)
         {
-            using var context = CompanyContext();
+            using var context = Child_dbcontext.Create();
             var line = await context.Invoice_repaircomponents.FindAsync(request.id);
             if (line == null)
                 return null;

@@ -3,7 +3,7 @@
  * billed on an invoice and is not yet closed is marked completed.
  */
 using BusinessRepository.IServices.ICronJob;
-using BusinessRepository.Services.Data;
+using DataLayer.Data;
 using DataLayer.Models.Child.Repair;
 using Microsoft.EntityFrameworkCore;
 using System;
@@ -16,7 +16,7 @@ namespace BusinessRepository.Services.CronJobs
     {
         public async Task UpdateCartStatusDaily()
         {
-            using var context = await new DatabaseConnectionService().CreateCompanyDbContextAsync(null);
+            using var context = Child_dbcontext.Create();
             var invoiced = context.Invoices.Select(i => i.repair_id);
             var repairs = await context.Repairs
                 .Where(r => r.completed_at == null && invoiced.Contains(r.id)).ToListAsync();

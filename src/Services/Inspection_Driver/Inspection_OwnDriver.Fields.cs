@@ -3,7 +3,6 @@ using DataLayer.Data;
 using DataLayer.IRepository;
 using DataLayer.Repository;
 using DataLayer.RepositoryFlow;
-using Microsoft.EntityFrameworkCore;
 
 namespace BusinessRepository.Services.Inspection_Driver
 {
@@ -18,9 +17,7 @@ namespace BusinessRepository.Services.Inspection_Driver
 
         public Inspection_OwnDriver(IEmail_Notification emailService)
         {
-            var context = new Child_dbcontext(new DbContextOptionsBuilder<Child_dbcontext>()
-                .UseSqlServer(DbSettings.ConnectionString)
-                .Options);
+            var context = Child_dbcontext.Create();
             inspectionRepositories = new Inspection_Repository(context);
             Inspection_OwnRepositories = new Inspection_OwnRepository(context);
             equipmentNotifier = new Inspection_Notifier(context);

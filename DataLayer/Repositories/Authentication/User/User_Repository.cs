@@ -3,6 +3,7 @@ using DataLayer.Models.Child.User;
 using DataLayer.Models.Master.Company;
 using DataLayer.Models.Master.Super_admin;
 using DataLayer.Models.Master.Trip_Driver;
+using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Request.User;
 using DataLayer.Models.Response.Driver;
 using DataLayer.Models.Response.Fleet;
@@ -92,10 +93,8 @@ namespace DataLayer.Repositories.Authentication.User
             var query = context.tbl_users.AsNoTracking().Where(filter);
             if (!string.IsNullOrWhiteSpace(paging.Search))
                 query = query.Where(u => u.name.Contains(paging.Search) || u.Email.Contains(paging.Search) || u.PhoneNumber.Contains(paging.Search));
-            var total = await query.CountAsync();
-            int size = paging.PageSize > 0 ? paging.PageSize : 10, page = paging.PageNumber > 0 ? paging.PageNumber : 1;
-            var data = await query.OrderBy(u => u.id).Skip((page - 1) * size).Take(size).Select(select).ToListAsync();
-            return (data, total);
+            return await PaginationUtility<T>.GetPagedAsync(query.OrderBy(u => u.id).Select(select),
+                paging.PageNumber > 0 ? paging.PageNumber : 1, paging.PageSize > 0 ? paging.PageSize : 10);
         }
 
         public async Task<User_Creation> GetByIdAsync(User_Request request, string domainname) => await Find(request.id);
@@ -244,7 +243,7 @@ namespace DataLayer.Repositories.Authentication.User
         /// </summary>
         public async Task<(int totalCount, int einCount, int vinCount, RepairStatusCounts repairStatusCounts)> Servicedashboard(string domainname)
         {
-            using var context = DataLayer.Services.Generic_Pattern.CompanyContext();
+            using var context = DataLayer.Data.Child_dbcontext.Create();
             var repairs = await context.Repairs.AsNoTracking().Select(r => new { r.vehicle_no, r.status }).ToListAsync();
             var vin = repairs.Count(r => !string.IsNullOrEmpty(r.vehicle_no));
             var counts = new RepairStatusCounts
