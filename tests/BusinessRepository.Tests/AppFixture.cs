@@ -31,11 +31,12 @@ namespace BusinessRepository.Tests
         public async Task InitializeAsync()
         {
             var server = "Host=localhost;Port=5432;Username=postgres;Password=postgres";
+            var database = Environment.GetEnvironmentVariable("TEST_DATABASE") ?? "app_test";
             await using (var c = new NpgsqlConnection(server + ";Database=postgres"))
             {
                 await c.OpenAsync();
-                await new NpgsqlCommand("DROP DATABASE IF EXISTS app_test WITH (FORCE)", c).ExecuteNonQueryAsync();
-                await new NpgsqlCommand("CREATE DATABASE app_test", c).ExecuteNonQueryAsync();
+                await new NpgsqlCommand($"DROP DATABASE IF EXISTS {database} WITH (FORCE)", c).ExecuteNonQueryAsync();
+                await new NpgsqlCommand($"CREATE DATABASE {database}", c).ExecuteNonQueryAsync();
             }
             Smtp = new SmtpStandIn(0, Path.Combine(Path.GetTempPath(), "smtp-test-" + Guid.NewGuid().ToString("N")));
 
@@ -48,7 +49,7 @@ namespace BusinessRepository.Tests
             App = Program.Build(new[]
             {
                 "--urls", BaseUrl,
-                "--ConnectionStrings:Default", server + ";Database=app_test",
+                "--ConnectionStrings:Default", server + ";Database=" + database,
                 "--EmailConfiguration:Port", Smtp.Port.ToString(),
                 "--Stripe:ApiBase", stripeUrl
             });
