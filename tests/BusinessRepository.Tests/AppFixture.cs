@@ -43,7 +43,7 @@ namespace BusinessRepository.Tests
             var stripeUrl = $"http://127.0.0.1:{FreePort()}";
             var stripeDll = Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "BusinessRepository.Tests"), Path.Combine("stubs", "Stripe")), "Stripe.dll");
             var entry = Assembly.LoadFrom(stripeDll).EntryPoint;
-            _ = Task.Run(() => entry.Invoke(null, new object[] { new[] { "--urls", stripeUrl } }));
+            _ = Task.Run(() => entry.Invoke(null, new object[] { new[] { "--urls", stripeUrl, "--TestKeys:Publishable", "pk_test_fixture", "--TestKeys:Secret", "sk_test_fixture" } }));
 
             BaseUrl = $"http://127.0.0.1:{FreePort()}";
             App = Program.Build(new[]
@@ -51,7 +51,8 @@ namespace BusinessRepository.Tests
                 "--urls", BaseUrl,
                 "--ConnectionStrings:Default", server + ";Database=" + database,
                 "--EmailConfiguration:Port", Smtp.Port.ToString(),
-                "--Stripe:ApiBase", stripeUrl
+                "--Stripe:ApiBase", stripeUrl,
+                "--Stripe:KeysBaseUrl", stripeUrl
             });
             await Program.ApplySchemaAsync();
             await App.StartAsync();

@@ -127,7 +127,7 @@ namespace BusinessRepository.Services.Payment
             try
             {
                 // Retrieve the SetupIntent with expanded payment_method
-                StripeConfiguration.ApiKey = "<stripe-secret-key>";
+                StripeSettings.EnsureApplied();
 
 
                 var options = new SetupIntentGetOptions
@@ -428,7 +428,7 @@ namespace BusinessRepository.Services.Payment
             try
             {
                 var httpClient = new HttpClient();
-                var response = await httpClient.GetAsync($"https://api.portal.example/api/StripeSubscription/GetStripeKeys/{isLive}");
+                var response = await httpClient.GetAsync($"{StripeSettings.KeysBaseUrl}/api/StripeSubscription/GetStripeKeys/{isLive}");
 
                 response.EnsureSuccessStatusCode();
 
