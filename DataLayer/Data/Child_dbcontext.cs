@@ -26,5 +26,7 @@ namespace DataLayer.Data
         public virtual DbSet<DataLayer.Models.Child.Repair.Inspection_Components> Inspection_Components { get; set; }
         public virtual DbSet<DataLayer.Models.Child.Repair.RepairComponents> RepairComponents { get; set; }
         public virtual DbSet<DataLayer.Models.Child.Invoice.Invoice_repaircomponents> Invoice_repaircomponents { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Repair.Repair_Logs> Repair_Logs { get; set; }
+        public virtual DbSet<DataLayer.Models.Child.Repair.Breakdown_Reason> Breakdown_Reasons { get; set; }
     }
 }
