@@ -10,6 +10,7 @@ using BusinessRepository.Services.CronJobs;
 using BusinessRepository.Services.Notification;
 using DataLayer.Common;
 using DataLayer.Data;
+using DataLayer.Models.Child.Driver;
 using DataLayer.Models.Child.Trip;
 using DataLayer.Models.ApiSettings;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
@@ -35,6 +36,8 @@ public partial class Program
         ImageStorageService.Configure(builder.Configuration);
         Firebase_services.DatabaseUrl = builder.Configuration["Firebase:DatabaseUrl"];
         Firebase_services.AuthToken = builder.Configuration["Firebase:AuthToken"];
+        Customerinfo.LiveFeedDomains.UnionWith(builder.Configuration.GetSection("Firebase:LiveFeedDomains").Get<string[]>() ?? []);
+        DriverValidation.FullNumberDomains.UnionWith(builder.Configuration.GetSection("Drivers:FullNumberDomains").Get<string[]>() ?? []);
         RadixTracking.BaseUrl = builder.Configuration["RadixTracking:BaseUrl"];
         Services.Register(builder.Services, builder.Configuration);
 

@@ -11,13 +11,15 @@ namespace BusinessRepository.Tests
 {
     /// <summary>
     /// The program as it starts (Program.Build), on a fresh PostgreSQL database with the shipped
-    /// schema, sending mail to the SMTP stand-in and Stripe calls to the Stripe stand-in.
+    /// schema, sending mail to the SMTP stand-in, Stripe calls to the Stripe stand-in and Firebase calls
+    /// (push, and the live feed of the domain "listed") to the Firebase stand-in; "listed" also sees drivers' numbers in full.
     /// </summary>
     public class AppFixture : IAsyncLifetime
     {
         public WebApplication App { get; private set; }
         public SmtpStandIn Smtp { get; private set; }
         public string BaseUrl { get; private set; }
+        public string FirebaseUrl { get; private set; }
 
         static int FreePort()
         {
@@ -40,10 +42,16 @@ namespace BusinessRepository.Tests
             }
             Smtp = new SmtpStandIn(0, Path.Combine(Path.GetTempPath(), "smtp-test-" + Guid.NewGuid().ToString("N")));
 
-            var stripeUrl = $"http://127.0.0.1:{FreePort()}";
-            var stripeDll = Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "BusinessRepository.Tests"), Path.Combine("stubs", "Stripe")), "Stripe.dll");
-            var entry = Assembly.LoadFrom(stripeDll).EntryPoint;
-            _ = Task.Run(() => entry.Invoke(null, new object[] { new[] { "--urls", stripeUrl, "--TestKeys:Publishable", "pk_test_fixture", "--TestKeys:Secret", "sk_test_fixture" } }));
+            string StandIn(string name, params string[] settings)
+            {
+                var url = $"http://127.0.0.1:{FreePort()}";
+                var dll = Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "BusinessRepository.Tests"), Path.Combine("stubs", name)), name + ".dll");
+                var entry = Assembly.LoadFrom(dll).EntryPoint;
+                _ = Task.Run(() => entry.Invoke(null, new object[] { new[] { "--urls", url }.Concat(settings).ToArray() }));
+                return url;
+            }
+            var stripeUrl = StandIn("Stripe", "--TestKeys:Publishable", "pk_test_fixture", "--TestKeys:Secret", "sk_test_fixture");
+            FirebaseUrl = StandIn("Firebase");
 
             BaseUrl = $"http://127.0.0.1:{FreePort()}";
             App = Program.Build(new[]
@@ -52,16 +60,21 @@ namespace BusinessRepository.Tests
                 "--ConnectionStrings:Default", server + ";Database=" + database,
                 "--EmailConfiguration:Port", Smtp.Port.ToString(),
                 "--Stripe:ApiBase", stripeUrl,
-                "--Stripe:KeysBaseUrl", stripeUrl
+                "--Stripe:KeysBaseUrl", stripeUrl,
+                "--Firebase:DatabaseUrl", FirebaseUrl,
+                "--Firebase:PushUrl", FirebaseUrl + "/fcm/send",
+                "--Firebase:LiveFeedDomains:0", "listed",
+                "--Drivers:FullNumberDomains:0", "listed"
             });
             await Program.ApplySchemaAsync();
             await App.StartAsync();
             using var http = new HttpClient();
-            for (var i = 0; i < 100; i++)
-            {
-                try { await http.GetAsync(stripeUrl + "/v1/customers"); break; }
-                catch (HttpRequestException) { await Task.Delay(100); }
-            }
+            foreach (var url in new[] { stripeUrl + "/v1/customers", FirebaseUrl + "/fcm/send" })
+                for (var i = 0; i < 100; i++)
+                {
+                    try { await http.GetAsync(url); break; }
+                    catch (HttpRequestException) { await Task.Delay(100); }
+                }
         }
 
         public T Get<T>(IServiceScope scope) => scope.ServiceProvider.GetRequiredService<T>();

@@ -11,13 +11,14 @@ using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http.Json;
 using System.Net.WebSockets;
 using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace BusinessRepository.Services.Notification
 {
-    public class NotificationService : INotificationService
+    public partial class NotificationService : INotificationService
     {
 
         public async Task SendNotificationAsync(string token, string title, string body, string platform)
@@ -34,6 +35,7 @@ namespace BusinessRepository.Services.Notification
                     sound = "default"
                 }
             };
+            (await Http.PostAsJsonAsync(_configuration["Firebase:PushUrl"], message)).EnsureSuccessStatusCode();
         }
 
         public async Task<Notification_Creation> CreateMobile_notification(Create_Mobnotification create_Mobnotification,string domainname)
@@ -116,7 +118,8 @@ namespace BusinessRepository.Services.Notification
         }
         public async Task NotifyUser(string userId, string message)
         {
-            await Task.CompletedTask;
+            await _webSocketHandler.SendMessageAsync(userId, message);
+            await _hubContext.Clients.User(userId).SendAsync("ReceiveNotification", message);
         }
 
         public async Task<bool> UpdatenotificationStatus(int userId, string domainname)

@@ -90,6 +90,7 @@ namespace BusinessRepository.Services.Trip_Details
                 .Select(c => new Get_Tripall
                 {
                     Tripid = c.Tripid,
+                    Domainname = c.Domainname,
                     Trip_No = c.Trip_No,
                     Jobid = c.Jobid,
                     Customername = c.Customername,
@@ -164,6 +165,7 @@ namespace BusinessRepository.Services.Trip_Details
                 .Select(c => new Get_Tripall
                 {
                     Tripid = c.Tripid,
+                    Domainname = c.Domainname,
                     Trip_No = c.Trip_No,
                     Jobid = c.Jobid,
                     Customername = c.Customername,
