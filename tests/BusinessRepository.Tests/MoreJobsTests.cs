@@ -12,6 +12,7 @@ using BusinessRepository.IServices.Otp;
 using DataLayer.DBContext;
 using DataLayer.Models;
 using DataLayer.Models.Master.user;
+using DataLayer.Models.User;
 using DataLayer.Models.Master.Company;
 using DataLayer.Models.Request.Course_Admin;
 using DataLayer.Models.Request.Courses;
@@ -24,7 +25,6 @@ using DataLayer.Models.Request.Subscriber;
 using DataLayer.Models.Request.Trip;
 using DataLayer.Models.Request.Tutorial;
 using DataLayer.Models.Request.User;
-using Microsoft.EntityFrameworkCore;
 using Xunit;
 
 namespace BusinessRepository.Tests
@@ -146,15 +146,22 @@ namespace BusinessRepository.Tests
         }
 
         [Fact]
-        public async Task Otp_is_stored_for_the_user_and_a_wrong_one_is_refused()
+        public async Task Otp_is_valid_once_for_its_user_until_it_expires_and_a_wrong_one_is_refused()
         {
             using var scope = app.Scope();
             var service = app.Get<IOTPService>(scope);
             var otp = await service.GenerateOTPAsync(31);
+            using (var db = new NORVATIAOnlineLearningContext())
+            {
+                db.OtpVerifications.Add(new OtpVerification { UserId = 32, Otp = "1234", Expiration = DateTime.UtcNow.AddMinutes(-1) });
+                await db.SaveChangesAsync();
+            }
 
-            using var db = new NORVATIAOnlineLearningContext();
-            Assert.True(await db.OtpVerifications.AnyAsync(o => o.UserId == 31 && o.Otp == otp));
             Assert.False(await service.ValidateOTPAsync(31, "0000"));
+            Assert.False(await service.ValidateOTPAsync(33, otp));
+            Assert.True(await service.ValidateOTPAsync(31, otp));
+            Assert.False(await service.ValidateOTPAsync(31, otp));
+            Assert.False(await service.ValidateOTPAsync(32, "1234"));
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace BusinessRepository.Services.OTP
                 {
                     UserId = userId,
                     Otp = otp,
-                    Expiration = TimeHelper.GetPstTime()
+                    Expiration = DateTime.UtcNow.AddMinutes(5)
                 };
 
                 context.Add(otpVerification);
