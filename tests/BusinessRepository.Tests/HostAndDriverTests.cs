@@ -115,22 +115,24 @@ namespace BusinessRepository.Tests
     
 
         [Fact]
-        public async Task Token_of_a_disabled_company_is_refused_with_or_without_its_scheme_and_an_unknown_id_passes()
+        public async Task Token_of_a_disabled_company_is_refused_with_or_without_its_scheme_and_an_active_or_unknown_one_passes()
         {
-            int disabled;
+            int disabled, active;
             using (var db = new DataContext())
             {
                 var company = new company { CompanyName = "Closed Ltd", DomainName = "closed", Status = false };
-                db.Companies.Add(company);
+                var open = new company { CompanyName = "Open Ltd", DomainName = "open", Status = true };
+                db.Companies.AddRange(company, open);
                 await db.SaveChangesAsync();
                 disabled = company.Id;
+                active = open.Id;
             }
             var auth = new AuthUtils();
             using var http = new HttpClient();
 
             async Task<HttpResponseMessage> Call(int id, string scheme = "Bearer ")
             {
-                var request = new HttpRequestMessage(HttpMethod.Post, app.BaseUrl + "/api/ITutorial_Service/GetByTutorialIdNormal") { Content = new StringContent("{\"id\": 1}", Encoding.UTF8, "application/json") };
+                var request = new HttpRequestMessage(HttpMethod.Post, app.BaseUrl + "/api/ITutorial_Service/GetByTutorialIdNormal") { Content = new StringContent("{\"id\": 987654}", Encoding.UTF8, "application/json") };
                 request.Headers.TryAddWithoutValidation("Authorization", scheme + auth.GenerateJwtToken(new superadmins { super_admin_id = id, name = "root", role = "SuperAdmin" }));
                 return await http.SendAsync(request);
             }
@@ -139,6 +141,7 @@ namespace BusinessRepository.Tests
             Assert.Equal(401, (int)refused.StatusCode);
             Assert.Equal("Account Disabled, Contact Admin...", await refused.Content.ReadAsStringAsync());
             Assert.Equal(401, (int)(await Call(disabled, "")).StatusCode);
+            Assert.Equal("null", await (await Call(active)).Content.ReadAsStringAsync());
             Assert.True((await Call(987654)).IsSuccessStatusCode);
         }
     

@@ -59,12 +59,6 @@ namespace BusinessRepository.Services.Auth
                         await context.Response.WriteAsync("Account Disabled, Contact Admin...");
                         return;
                     }
-                    else
-                    {
-                        await context.Response.WriteAsync("Account is Already Disabled, Contact Admin..");
-                        return; // Stop execution
-   
-                    }
                 }
             }
 
