@@ -115,9 +115,9 @@ namespace BusinessRepository.Services.Tutorial
         }
 
         /// <summary>
-        /// The entity is built from the request alone rather than loaded first. `Update` marks
-        /// every property as modified, so each column set in the initializer is overwritten with
-        /// the request's value, nulls included.
+        /// The entity is built from the request with the key and guid of the stored row the guid
+        /// names (null when there is none). `Update` marks every property as modified, so each
+        /// column set in the initializer is overwritten with the request's value, nulls included.
         /// </summary>
         public async Task<tutorial> UpdateTutorialAsync(Tutorial_Update tutorial_Update)
         {
@@ -126,8 +126,12 @@ namespace BusinessRepository.Services.Tutorial
             {
                 if (tutorial_Update != null)
                 {
+                    var stored = await context.tutorials.AsNoTracking().FirstOrDefaultAsync(a => a.tutorialGuid == tutorial_Update.tutorialGuid);
+                    if (stored == null) return null;
                     tutorial tutorial = new()
                     {
+                        tutorialId = stored.tutorialId,
+                        tutorialGuid = stored.tutorialGuid,
                         TutorialTypeId = tutorial_Update.TutorialTypeId,
                         ThumbnailImage = tutorial_Update.ThumbnailImage,
                         CourseLevel = tutorial_Update.CourseLevel,
@@ -147,9 +151,6 @@ namespace BusinessRepository.Services.Tutorial
                     };
                     context.tutorials.Update(tutorial);
                     await context.SaveChangesAsync();
-                    // Assigned only after `SaveChangesAsync`, so the guid appears on the returned
-                    // object but was not part of the values written.
-                    tutorial.tutorialGuid = tutorial_Update.tutorialGuid;
                     return tutorial;
                 }
                 else
