@@ -1,7 +1,8 @@
 /*
  * The HTTP API over the business layer: POST /api/{service}/{method} calls that method of the
  * service registered under the interface named {service} (e.g. /api/ICourse_Service/CreateCourse).
- * A JSON body holds the arguments by parameter name; a form body holds them as fields and files.
+ * A JSON body holds the arguments by parameter name; a form body holds them as fields (an object
+ * argument as JSON) and files, a file named by its path (e.g. userResponse.Photo.File) set inside its argument.
  * The answer is the method's result as JSON, a tuple as an object of its named items.
  */
 using System.Reflection;
@@ -25,6 +26,7 @@ public static class Api
                 && m.GetParameters().All(p => arguments.ContainsKey(p.Name) || p.HasDefaultValue));
             if (target == null) return Results.NotFound();
             var values = target.GetParameters().Select(p => arguments.TryGetValue(p.Name, out var v) ? Convert(v, p.ParameterType) : p.DefaultValue).ToArray();
+            Attach(arguments, target.GetParameters(), values);
             var result = target.Invoke(context.RequestServices.GetRequiredService(type), values);
             if (result is Task task)
             {
@@ -55,9 +57,27 @@ public static class Api
     static object Convert(object value, Type type) => value switch
     {
         JToken token => token.ToObject(type),
-        string text when type != typeof(string) => new JValue(text).ToObject(type),
+        string text when type != typeof(string) => (type.IsClass ? JToken.Parse(text) : new JValue(text)).ToObject(type),
         _ => value
     };
+
+    /// <summary>Sets each file whose name is a path (argument.Property...) on that argument, making the objects on the way.</summary>
+    static void Attach(Dictionary<string, object> arguments, ParameterInfo[] parameters, object[] values)
+    {
+        foreach (var (name, file) in arguments.Where(a => a.Value is IFormFile && a.Key.Contains('.')))
+        {
+            var path = name.Split('.');
+            var index = Array.FindIndex(parameters, p => string.Equals(p.Name, path[0], StringComparison.OrdinalIgnoreCase));
+            var owner = index < 0 ? null : values[index];
+            for (var i = 1; owner != null && i < path.Length; i++)
+            {
+                var property = owner.GetType().GetProperty(path[i], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                if (i == path.Length - 1) property?.SetValue(owner, file);
+                else if (property != null && property.GetValue(owner) == null) property.SetValue(owner, Activator.CreateInstance(property.PropertyType));
+                owner = property?.GetValue(owner);
+            }
+        }
+    }
 
     static object Named(object result, ParameterInfo returned)
     {

@@ -29,7 +29,7 @@ public partial class Program
 
     public static WebApplication Build(string[] args)
     {
-        var builder = WebApplication.CreateBuilder(args);
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, WebRootPath = "wwwroot" });
         DbSettings.ConnectionString = builder.Configuration.GetConnectionString("Default");
         ApiConstant.Load(builder.Configuration);
         StripeSettings.Configure(builder.Configuration);

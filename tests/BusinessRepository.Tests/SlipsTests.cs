@@ -1,5 +1,9 @@
 using BusinessRepository.IServices.ITutorial;
+using DataLayer.Context;
 using DataLayer.Models.Request.Tutorial;
+using DataLayer.Models.Request.User;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace BusinessRepository.Tests
@@ -23,6 +27,32 @@ namespace BusinessRepository.Tests
             Assert.Equal(created.tutorialId, updated.tutorialId);
             Assert.Equal("Mirrors and blind spots", (await service.GetByTutorialId(new TutorialId { tutorial_guid = created.tutorialGuid })).title);
             Assert.Null(await service.UpdateTutorialAsync(new Tutorial_Update { tutorialGuid = Guid.NewGuid().ToString(), title = "None" }));
+        }
+
+        [Fact]
+        public async Task Fleet_user_is_created_over_http_with_its_photo_and_a_photo_over_500_kb_is_refused()
+        {
+            using var http = new HttpClient();
+            async Task<JObject> Create(string email, string phone, int size)
+            {
+                var request = new Service_Request { name = "Pia", Email = email, PhoneNumber = phone, Password = "Secret#123", RoleName = Enumerable.Constant.ServiceManager };
+                var form = new MultipartFormDataContent
+                {
+                    { new StringContent(JsonConvert.SerializeObject(request)), "userResponse" },
+                    { new StringContent("acme"), "domainname" },
+                    { new ByteArrayContent(new byte[size]), "userResponse.Photo.File", phone + ".png" }
+                };
+                var answer = await http.PostAsync(app.BaseUrl + "/api/IUser_Management/Createfleet", form);
+                return JObject.Parse(await answer.Content.ReadAsStringAsync());
+            }
+
+            var created = await Create("pia@mail.test", "555-0707", 1000);
+            var refused = await Create("pat@mail.test", "555-0808", 600 * 1024);
+
+            using var db = new UserDbContext();
+            Assert.Equal("/Controllers/Driver/image/555-0707.png", db.tbl_users.Find((int)created["id"]).ProfilePhoto);
+            Assert.Equal(1000, new FileInfo(Path.Combine(app.App.Environment.WebRootPath, "Controllers/Driver/image/555-0707.png")).Length);
+            Assert.Equal("Photo Size Must Be Under 500KB!", (string)refused["Message"]);
         }
     }
 }
