@@ -64,7 +64,13 @@ namespace DataLayer.RepositoryFlow
                     total_amount = i.total_amount,
                     status = i.status
                 });
-            return await PaginationUtility<Invoice_GetAll>.GetPagedAsync(rows, pageNumber > 0 ? pageNumber : 1, pageSize > 0 ? pageSize : 10);
+            return await Paged(rows, pageNumber, pageSize);
+        }
+
+        /// <summary>One page of the rows and the number of all of them; page 1 of 10 rows when none is given.</summary>
+        protected static async Task<(List<R>, int)> Paged<R>(IQueryable<R> rows, int pageNumber, int pageSize)
+        {
+            return await PaginationUtility<R>.GetPagedAsync(rows, pageNumber > 0 ? pageNumber : 1, pageSize > 0 ? pageSize : 10);
         }
 
         /// <summary>The invoice with its log when it belongs to the user; null otherwise.</summary>

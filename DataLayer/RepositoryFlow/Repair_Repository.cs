@@ -252,11 +252,6 @@ namespace DataLayer.RepositoryFlow
             return query.OrderByDescending(r => r.id);
         }
 
-        private static async Task<(List<R>, int)> Paged<R>(IQueryable<R> rows, int pageNumber, int pageSize)
-        {
-            return await PaginationUtility<R>.GetPagedAsync(rows, pageNumber > 0 ? pageNumber : 1, pageSize > 0 ? pageSize : 10);
-        }
-
         /// <summary>The inspections that the repairs of the trip were made from.</summary>
         public async Task<List<inspectionList_repair>> GetInspectionByTripIdAsync(int tripId)
         {
