@@ -6,8 +6,8 @@ namespace DataLayer.Common
     /// <summary>
     /// Points Stripe.net at the key and API base from configuration ("Stripe:SecretKey",
     /// "Stripe:ApiBase"), and where the keys are asked for ("Stripe:KeysBaseUrl"). The start calls
-    /// <see cref="Configure"/>; the payment code calls <see cref="Apply"/> so a key set elsewhere
-    /// does not leave the configured client replaced.
+    /// <see cref="Configure"/>, which applies them; the payment code calls <see cref="Apply"/> again
+    /// before it reaches Stripe, so a key set elsewhere does not leave the configured client replaced.
     /// </summary>
     public static class StripeSettings
     {
@@ -21,17 +21,6 @@ namespace DataLayer.Common
             ApiBase = configuration["Stripe:ApiBase"];
             KeysBaseUrl = configuration["Stripe:KeysBaseUrl"];
             Apply();
-        }
-
-        /// <summary>Sets the configured client again if something replaced it (e.g. by setting an API key).</summary>
-        public static void EnsureApplied()
-        {
-            if (string.IsNullOrWhiteSpace(SecretKey))
-                return;
-            var client = StripeConfiguration.StripeClient;
-            var apiBase = string.IsNullOrWhiteSpace(ApiBase) ? null : ApiBase.TrimEnd('/');
-            if (client == null || client.ApiKey != SecretKey || (apiBase != null && client.ApiBase != apiBase))
-                Apply();
         }
 
         public static void Apply()

@@ -37,7 +37,7 @@ namespace DataLayer.Services
             if (amount != plan.pricing_plan_price)
                 throw new ArgumentException("The amount does not match the plan's price.");
 
-            StripeSettings.EnsureApplied();
+            StripeSettings.Apply();
             var intent = await new PaymentIntentService().GetAsync(intentId);
             if (intent == null || intent.Status != "succeeded")
                 throw new InvalidOperationException("The payment has not been completed.");
@@ -226,7 +226,7 @@ namespace DataLayer.Services
             if (amount <= 0)
                 throw new ArgumentException("The amount must be positive.");
 
-            StripeSettings.EnsureApplied();
+            StripeSettings.Apply();
             var intent = await new PaymentIntentService().CreateAsync(new PaymentIntentCreateOptions
             {
                 Amount = ToStripeMinorUnits(amount),
@@ -246,7 +246,7 @@ namespace DataLayer.Services
             if (amount <= 0)
                 throw new ArgumentException("The amount must be positive.");
 
-            StripeSettings.EnsureApplied();
+            StripeSettings.Apply();
             var customer = await new CustomerService().CreateAsync(new CustomerCreateOptions
             {
                 Email = resource.Email,

@@ -146,8 +146,7 @@ namespace BusinessRepository.Tests
 
             Assert.Equal(30m, line.total_price);
             Assert.Single((await invoices.GetInvoiceById(invoice.id, "acme")).logs);
-            using var check = await new DatabaseConnectionService().CreateCompanyDbContextAsync("acme");
-            Assert.NotNull(check.Repairs.Single(r => r.id == repairId).completed_at);
+            Assert.True(await app.Get<IRepair_service>(scope).CheckCompleteStatus(repairId, "acme"));
         }
     
 

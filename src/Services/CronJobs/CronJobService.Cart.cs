@@ -1,6 +1,7 @@
 /*
  * The other half of CronJobService: the daily update of the repair cart. A repair that has been
- * billed on an invoice and is not yet closed is marked completed.
+ * billed on an invoice and is not yet closed is marked completed (status 3, as the repair code
+ * completes one).
  */
 using BusinessRepository.IServices.ICronJob;
 using DataLayer.Data;
@@ -22,6 +23,7 @@ namespace BusinessRepository.Services.CronJobs
                 .Where(r => r.completed_at == null && invoiced.Contains(r.id)).ToListAsync();
             foreach (var repair in repairs)
             {
+                repair.status = 3;
                 repair.completed_at = DateTime.UtcNow;
             }
             await context.SaveChangesAsync();

@@ -16,14 +16,14 @@ namespace BusinessRepository.Services.Payment
 
         public StripePayment_Service()
         {
-            StripeSettings.EnsureApplied();
+            StripeSettings.Apply();
         }
 
         public StripePayment_Service(IConfiguration configuration, ILogger<StripePayment_Service> logger)
         {
             _configuration = configuration;
             _logger = logger;
-            StripeSettings.EnsureApplied();
+            StripeSettings.Apply();
         }
 
         // The payment behind each request must be a succeeded Stripe PaymentIntent for the plan's

@@ -126,10 +126,10 @@ namespace BusinessRepository.Services.Payment
         {
             try
             {
+                StripeSettings.Apply();
+
+
                 // Retrieve the SetupIntent with expanded payment_method
-                StripeSettings.EnsureApplied();
-
-
                 var options = new SetupIntentGetOptions
                 {
                     Expand = new List<string> { "payment_method" }
