@@ -20,6 +20,7 @@ namespace BusinessRepository.Services.Tutorial.User
         private readonly User_Repository _contextuser;
         private readonly User_Repository _location_Context;
         private readonly Permission_Repository _permission_Repository = new Permission_Repository();
+        private static readonly string[] photoExtensions = { ".png", ".jpg", ".jpeg" };
 
         public User_Management(UserManager<ApplicationUser> userManager, RoleManager<IdentityRole<int>> roleManager,
             IWebHostEnvironment environment, Email_Notification_Service account_email_Service)

@@ -149,8 +149,14 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (userResponse.Photo != null && userResponse.Photo.File != null)
             {
-                string originalFileName = Path.GetFileName(userResponse.Photo.File.FileName);
+                string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(userResponse.Photo.File.FileName);
                 var uploads = Path.Combine(_environment.WebRootPath, "Controllers/Driver/image");
+
+                if (!photoExtensions.Contains(Path.GetExtension(originalFileName).ToLowerInvariant()))
+                {
+                    response.Message = "Only .png, .jpg, .jpeg formats are allowed.";
+                    return response;
+                }
 
                 if (userResponse.Photo.File.Length > 500 * 1024)
                 {
@@ -227,8 +233,14 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (userResponse.Photo != null && userResponse.Photo.File != null)
             {
-                string originalFileName = Path.GetFileName(userResponse.Photo.File.FileName);
+                string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(userResponse.Photo.File.FileName);
                 var uploads = Path.Combine(_environment.WebRootPath, "Controllers/Driver/image");
+
+                if (!photoExtensions.Contains(Path.GetExtension(originalFileName).ToLowerInvariant()))
+                {
+                    response.Message = "Only .png, .jpg, .jpeg formats are allowed.";
+                    return response;
+                }
 
                 if (userResponse.Photo.File.Length > 500 * 1024)
                 {
@@ -335,7 +347,11 @@ namespace BusinessRepository.Services.Tutorial.User
             string photoUrl = null;
             if (user.Photo != null && user.Photo.File != null)
             {
-                string originalFileName = Path.GetFileName(user.Photo.File.FileName);
+                string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(user.Photo.File.FileName);
+                if (!photoExtensions.Contains(Path.GetExtension(originalFileName).ToLowerInvariant()))
+                {
+                    return new User_Creation { Message = "Only .png, .jpg, .jpeg formats are allowed.", Success = false };
+                }
                 var uploadsDir = Path.Combine(_environment.WebRootPath, "Controllers/Driver/image");
                 if (!Directory.Exists(uploadsDir))
                 {
@@ -400,7 +416,15 @@ namespace BusinessRepository.Services.Tutorial.User
             string photoUrl = null;
             if (user.Photo != null && user.Photo.File != null)
             {
-                string originalFileName = Path.GetFileName(user.Photo.File.FileName);
+                string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(user.Photo.File.FileName);
+                if (!photoExtensions.Contains(Path.GetExtension(originalFileName).ToLowerInvariant()))
+                {
+                    return new User_Creation { Message = "Only .png, .jpg, .jpeg formats are allowed.", Success = false };
+                }
+                if (user.Photo.File.Length > 500 * 1024)
+                {
+                    return new User_Creation { Message = "Photo Size Must Be Under 500KB!", Success = false };
+                }
                 var uploadsDir = Path.Combine(_environment.WebRootPath, "Controllers/Driver/image");
                 if (!Directory.Exists(uploadsDir))
                 {
@@ -465,7 +489,15 @@ namespace BusinessRepository.Services.Tutorial.User
             string photoUrl = null;
             if (user.Photo != null && user.Photo.File != null)
             {
-                string originalFileName = Path.GetFileName(user.Photo.File.FileName);
+                string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(user.Photo.File.FileName);
+                if (!photoExtensions.Contains(Path.GetExtension(originalFileName).ToLowerInvariant()))
+                {
+                    return new User_Creation { Message = "Only .png, .jpg, .jpeg formats are allowed.", Success = false };
+                }
+                if (user.Photo.File.Length > 500 * 1024)
+                {
+                    return new User_Creation { Message = "Photo Size Must Be Under 500KB!", Success = false };
+                }
                 var uploadsDir = Path.Combine(_environment.WebRootPath, "Controllers/Driver/image");
                 if (!Directory.Exists(uploadsDir))
                 {
@@ -766,7 +798,11 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (request.Photo != null && request.Photo.File != null)
             {
-                string originalFileName = Path.GetFileName(request.Photo.File.FileName);
+                string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(request.Photo.File.FileName);
+                if (!photoExtensions.Contains(Path.GetExtension(originalFileName).ToLowerInvariant()))
+                {
+                    return new User_Creation { Message = "Only .png, .jpg, .jpeg formats are allowed.", Success = false };
+                }
 
                 var uploads = Path.Combine(_environment.WebRootPath, "Controllers/Driver/image");
 
@@ -844,14 +880,14 @@ namespace BusinessRepository.Services.Tutorial.User
             }
             if (request.Photo != null && request.Photo.File != null)
             {
-                var allowedExtensions = new[] { ".png", ".jpg", ".jpeg", ".svg" };
+                var allowedExtensions = photoExtensions;
                 var extension = Path.GetExtension(request.Photo.File.FileName).ToLowerInvariant();
 
                 if (!allowedExtensions.Contains(extension))
                 {
                     return new User_Creation
                     {
-                        Message = "Only .png, .jpg, .jpeg, .svg formats are allowed.",
+                        Message = "Only .png, .jpg, .jpeg formats are allowed.",
                         Success = false
                     };
                 }
@@ -871,7 +907,7 @@ namespace BusinessRepository.Services.Tutorial.User
                     Directory.CreateDirectory(uploads);
                 }
 
-                string originalFileName = Path.GetFileName(request.Photo.File.FileName);
+                string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(request.Photo.File.FileName);
                 var filePath = Path.Combine(uploads, originalFileName);
 
                 using (var fileStream = new FileStream(filePath, FileMode.Create))
