@@ -193,6 +193,7 @@ namespace BusinessRepository.Services.Tutorial.User
             {
                 if (!await _roleManager.RoleExistsAsync(userResponse.RoleName))
                 {
+                    await _userManager.DeleteAsync(user);
                     response.Message = $"Role {userResponse.RoleName} does not exist.";
                     return response;
                 }
@@ -276,6 +277,7 @@ namespace BusinessRepository.Services.Tutorial.User
             {
                 if (!await _roleManager.RoleExistsAsync(userResponse.RoleName))
                 {
+                    await _userManager.DeleteAsync(user);
                     response.Message = $"Role {userResponse.RoleName} does not exist.";
                     return response;
                 }
@@ -613,7 +615,7 @@ namespace BusinessRepository.Services.Tutorial.User
                                 context.SaveChanges();
                             }
                         }
-                        return true;
+                        return false;
                     }
                 }
             }
@@ -685,7 +687,7 @@ namespace BusinessRepository.Services.Tutorial.User
                                 context.SaveChanges();
                             }
                         }
-                        return true;
+                        return false;
                     }
                 }
             }
@@ -757,7 +759,7 @@ namespace BusinessRepository.Services.Tutorial.User
                                 context.SaveChanges();
                             }
                         }
-                        return true;
+                        return false;
                     }
                 }
             }
