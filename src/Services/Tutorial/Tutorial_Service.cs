@@ -36,7 +36,7 @@ namespace BusinessRepository.Services.Tutorial
         /// </summary>
         public async Task<tutorial> CreateTutorialAsync(Tutorial_Request tutorialRequest)
         {
-            BusinessrepoContext context = new();
+            using BusinessrepoContext context = new();
             try
             {
 
@@ -82,7 +82,7 @@ namespace BusinessRepository.Services.Tutorial
         /// </summary>
         public async Task<IEnumerable<tutorial>> GetTutorial()
         {
-            BusinessrepoContext context = new();
+            using BusinessrepoContext context = new();
             try
             {
                 var result = await context.tutorials.Include(a => a.SubjectIdNavigation).Include(a => a.TutorialTypeIdNavigation).Include(a => a.SubCategoryIdNavigation).Include(a => a.CourseLevelNavigation).Where(a => a.IsDeleted != true).ToListAsync();
@@ -96,7 +96,7 @@ namespace BusinessRepository.Services.Tutorial
         }
         public async Task<tutorial> GetByTutorialId(TutorialId tutorialId)
         {
-            BusinessrepoContext context = new();
+            using BusinessrepoContext context = new();
             try
             {
                 // Parsing and re-formatting normalizes the input to the lowercase hyphenated form
@@ -121,7 +121,7 @@ namespace BusinessRepository.Services.Tutorial
         /// </summary>
         public async Task<tutorial> UpdateTutorialAsync(Tutorial_Update tutorial_Update)
         {
-            BusinessrepoContext context = new();
+            using BusinessrepoContext context = new();
             try
             {
                 if (tutorial_Update != null)
@@ -172,7 +172,7 @@ namespace BusinessRepository.Services.Tutorial
         /// </summary>
         public async Task<bool> UpdateTutorialStatus(Update_Status update_Status)
         {
-            BusinessrepoContext context = new();
+            using BusinessrepoContext context = new();
             try
             {
                 // The guid is compared as a string, so it must match the stored text exactly.
@@ -202,7 +202,7 @@ namespace BusinessRepository.Services.Tutorial
         /// </summary>
         public async Task<bool> DeleteTutorialAsync(int id)
         {
-            BusinessrepoContext context = new();
+            using BusinessrepoContext context = new();
             try
             {
                 var result = await context.tutorials.FirstOrDefaultAsync(a => a.tutorialId == id);
@@ -231,7 +231,7 @@ namespace BusinessRepository.Services.Tutorial
         /// </summary>
         public async Task<tutorial> GetByTutorialIdNormal(int id)
         {
-            BusinessrepoContext context = new();
+            using BusinessrepoContext context = new();
             try
             { 
                 var result = await context.tutorials.FirstOrDefaultAsync(a => a.tutorialId== id);
