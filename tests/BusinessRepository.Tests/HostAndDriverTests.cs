@@ -130,10 +130,10 @@ namespace BusinessRepository.Tests
             var auth = new AuthUtils();
             using var http = new HttpClient();
 
-            async Task<HttpResponseMessage> Call(int id, string scheme = "Bearer ")
+            async Task<HttpResponseMessage> Call(int id, string scheme = "Bearer ", string token = null)
             {
                 var request = new HttpRequestMessage(HttpMethod.Post, app.BaseUrl + "/api/ITutorial_Service/GetByTutorialIdNormal") { Content = new StringContent("{\"id\": 987654}", Encoding.UTF8, "application/json") };
-                request.Headers.TryAddWithoutValidation("Authorization", scheme + auth.GenerateJwtToken(new superadmins { super_admin_id = id, name = "root", role = "SuperAdmin" }));
+                request.Headers.TryAddWithoutValidation("Authorization", scheme + (token ?? auth.GenerateJwtToken(new superadmins { super_admin_id = id, name = "root", role = "SuperAdmin" })));
                 return await http.SendAsync(request);
             }
 
@@ -143,6 +143,7 @@ namespace BusinessRepository.Tests
             Assert.Equal(401, (int)(await Call(disabled, "")).StatusCode);
             Assert.Equal("null", await (await Call(active)).Content.ReadAsStringAsync());
             Assert.True((await Call(987654)).IsSuccessStatusCode);
+            Assert.True((await Call(0, "Basic ", "cGlhOnNlY3JldA==")).IsSuccessStatusCode);
         }
     
 

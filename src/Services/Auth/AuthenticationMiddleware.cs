@@ -36,7 +36,7 @@ namespace BusinessRepository.Services.Auth
                     handler.ValidateToken(token.ToString().Replace("Bearer ", ""), validationParameters, out var validatedToken);
                     jwtToken = validatedToken as JwtSecurityToken;
                 }
-                catch (SecurityTokenException)
+                catch (Exception e) when (e is SecurityTokenException or ArgumentException)
                 {
                     jwtToken = null;
                 }
