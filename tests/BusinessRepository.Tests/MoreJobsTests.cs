@@ -100,11 +100,21 @@ namespace BusinessRepository.Tests
         {
             using var scope = app.Scope();
             var service = app.Get<ITrip_Service>(scope);
-            var trip = await service.CreateTrip(new TripCreate_Request { Customername = "Acme Foods", Startlocation = "Depot", Droplocation = "Store 4", Traveldate = DateTime.Today }, "acme");
+            using (var db = new DBContext())
+            {
+                db.DriverAccount.Add(new DataLayer.Models.Child.Driver.DriverAccount { Driverid = 4301, Drivername = "Dan" });
+                await db.SaveChangesAsync();
+            }
+            var trip = await service.CreateTrip(new TripCreate_Request { Customername = "Acme Foods", Startlocation = "Depot", Droplocation = "Store 4", Traveldate = DateTime.Today, DriverId = 4301, Jobid = 987654 }, "acme");
 
             var read = await service.GetTripById(trip.Tripid, "acme");
+            var (mobile, _) = await service.GetTripallmobile(4301, "acme");
 
             Assert.NotNull(read);
+            Assert.Equal(trip.Tripid, read.driver.Tripid);
+            using (var db = new DBContext())
+                Assert.Equal(trip.Tripid, db.TripSnap.Single(s => s.Driverid == 4301).Tripid);
+            Assert.Equal(trip.Tripid, Assert.Single(mobile).Tripid);
         }
 
         [Fact]

@@ -82,12 +82,28 @@ namespace BusinessRepository.Tests
 
             await Update("listed");
             await Update("unlisted");
+            var alone = await service.CreateTrip(new TripCreate_Request { Startlocation = "Depot" }, "listed");
+            Assert.NotNull(await service.UpdateTripAsync(new Trip_UpdateRequest { Tripid = alone.Tripid, Droplocation = "Store 11" }, "listed"));
+            using (var db = new DBContext())
+                Assert.Equal(2, db.TripSnap.Count(s => s.Tripid == alone.Tripid));
 
             using var http = new HttpClient();
             var branchNode = JsonNode.Parse(await http.GetStringAsync(app.FirebaseUrl + "/listed/BR-N.json"));
             Assert.Equal("Trip_Created", (string)branchNode["Db_Notify"]);
             Assert.Equal("Create", (string)Assert.Single(branchNode["Create"].AsObject()).Value["TripStatus"]);
             Assert.Equal("null", await http.GetStringAsync(app.FirebaseUrl + "/unlisted.json"));
+        }
+
+        [Fact]
+        public async Task Trip_without_a_driver_is_started_ended_and_paused_on_a_listed_domain()
+        {
+            using var scope = app.Scope();
+            var service = app.Get<ITrip_Service>(scope);
+            var trip = await service.CreateTrip(new TripCreate_Request { Startlocation = "Depot" }, "listed");
+
+            Assert.NotNull(await service.UpdateVehicleStart(new Trip_StartEnd { Tripid = trip.Tripid }, "listed"));
+            Assert.NotNull(await service.UpdateVehicleEnd(new Trip_Enddate { Tripid = trip.Tripid }, "listed"));
+            await service.continuetrip(trip.Tripid, "listed");
         }
 
         [Fact]

@@ -348,7 +348,7 @@ namespace BusinessRepository.Services.Trip_Details
                         var fieldmap = new Dictionary<string, object>();
                         fieldmap.Add(FirebaseTable.Db_Notify.ToString(), FirebaseTable.Trip_Created.ToString());
 
-                        var branch = await DBContext.Instance.BranchMaster.Where(x=>x.Id==cusInfo.Branchcode).Select(x=>x.Code).FirstOrDefaultAsync();
+                        var branch = cusInfo == null ? null : await DBContext.Instance.BranchMaster.Where(x=>x.Id==cusInfo.Branchcode).Select(x=>x.Code).FirstOrDefaultAsync();
 
                         if (branch != null)
                         {
@@ -473,6 +473,10 @@ namespace BusinessRepository.Services.Trip_Details
         public async Task<TripDriverResponseDto> Getdriverdashboard(int id, string domainname)
         {
             var trip = await DBContext.Instance.Trip_Creation.AsNoTracking().FirstOrDefaultAsync(m => m.Domainname == domainname && m.Tripid == id);
+            if (trip == null)
+            {
+                throw new Exception("Trip is Invalid");
+            }
             var vehicle = await DBContext.Instance.Vehicle.AsNoTracking().FirstOrDefaultAsync(m => m.Vehicleid == trip.Vehicleid);
             var driver = await DBContext.Instance.DriverAccount.AsNoTracking().FirstOrDefaultAsync(m => m.Driverid == trip.Driverid);
             var company = await DBContext.Instance.CompanyCreation.AsNoTracking().FirstOrDefaultAsync(m => m.Domainname == domainname);
@@ -531,7 +535,7 @@ namespace BusinessRepository.Services.Trip_Details
                 if(!string.IsNullOrEmpty(domainname) && Customerinfo.GetCusinfo(domainname))
                 {
                     var driverphone = await DBContext.Instance.DriverAccount.FirstOrDefaultAsync(m => m.Driverid == entity.Driverid);
-					var branch = await DBContext.Instance.BranchMaster.Where(x => x.Id == driverphone.Branch).Select(x => x.Code).FirstOrDefaultAsync();
+					var branch = driverphone == null ? null : await DBContext.Instance.BranchMaster.Where(x => x.Id == driverphone.Branch).Select(x => x.Code).FirstOrDefaultAsync();
 
 					var fieldmap = new Dictionary<string, object>();
 					fieldmap.Add(FirebaseTable.Db_Notify.ToString(), FirebaseTable.Trip_Upadted.ToString());
@@ -588,7 +592,7 @@ namespace BusinessRepository.Services.Trip_Details
 				if (!string.IsNullOrEmpty(domainname) && Customerinfo.GetCusinfo(domainname))
 				{
 					var driverphone = await DBContext.Instance.DriverAccount.FirstOrDefaultAsync(m => m.Driverid == entity.Driverid);
-					var branch = await DBContext.Instance.BranchMaster.Where(x => x.Id == driverphone.Branch).Select(x => x.Code).FirstOrDefaultAsync();
+					var branch = driverphone == null ? null : await DBContext.Instance.BranchMaster.Where(x => x.Id == driverphone.Branch).Select(x => x.Code).FirstOrDefaultAsync();
 
 					var fieldmap = new Dictionary<string, object>();
 					fieldmap.Add(FirebaseTable.Db_Notify.ToString(), FirebaseTable.Trip_Upadted.ToString());
@@ -726,19 +730,19 @@ namespace BusinessRepository.Services.Trip_Details
                     if(i.Jobid !=0 && i.Jobid != null)
                     {
                         var counts = DBContext.Instance.Job.AsNoTracking().FirstOrDefault(x => x.Id == i.Jobid);
-                        if(!string.IsNullOrEmpty(counts.Status))
+                        if(!string.IsNullOrEmpty(counts?.Status))
                         {
                             (totalcount, pendingcount, deliveredcount, deliverycount) = CalculateCountsFromJson(counts.Status);
 
                         }
-                        if(!string.IsNullOrEmpty(counts.Currentstatus)) 
+                        if(!string.IsNullOrEmpty(counts?.Currentstatus)) 
                         {
                             currenttrip = counts.Currentstatus;
                         }
-                        if (counts.Currentstatus=="Yet to Start")
+                        if (counts?.Currentstatus=="Yet to Start")
                         {
                             schedule = "Scheduled Trip";
-                        }else if (counts.Currentstatus == "Completed")
+                        }else if (counts?.Currentstatus == "Completed")
                         {
                             schedule = "Completed Trip";
                         }else
@@ -861,7 +865,7 @@ namespace BusinessRepository.Services.Trip_Details
                 if(!string.IsNullOrEmpty(domainname) && Customerinfo.GetCusinfo(domainname))
                 {
 					var driverphone = await DBContext.Instance.DriverAccount.FirstOrDefaultAsync(m => m.Driverid == entity.Driverid);
-					var branch = await DBContext.Instance.BranchMaster.Where(x => x.Id == driverphone.Branch).Select(x => x.Code).FirstOrDefaultAsync();
+					var branch = driverphone == null ? null : await DBContext.Instance.BranchMaster.Where(x => x.Id == driverphone.Branch).Select(x => x.Code).FirstOrDefaultAsync();
 
 					var fieldmap = new Dictionary<string, object>();
 					fieldmap.Add(FirebaseTable.Db_Notify.ToString(), FirebaseTable.Trip_Pause.ToString());
