@@ -127,6 +127,7 @@ namespace BusinessRepository.Tests
                 db.Users.AddRange(new Users { UserId = 4241, UserName = "Dispatcher" }, new Users { UserId = 4242, UserName = "Driver" });
                 await db.SaveChangesAsync();
             }
+            await service.CreateMobile_notification(new Create_Mobnotification { Title = "Trip done", Description = "Trip 11", FromUserId = 4241, ToUserId = 4242, Status = "true", ToUserMail = "rx@mail.test" }, "acme");
             await service.CreateMobile_notification(new Create_Mobnotification { Title = "Trip assigned", Description = "Trip 12", FromUserId = 4241, ToUserId = 4242, Status = "false", ToUserMail = "rx@mail.test" }, "acme");
 
             var listed = await service.GetNotificationsByToUserAsync(4242, "acme");
@@ -134,6 +135,7 @@ namespace BusinessRepository.Tests
 
             Assert.Single(listed);
             Assert.True(marked);
+            Assert.Empty(await service.GetNotificationsByToUserAsync(4242, "acme"));
         }
 
         [Fact]

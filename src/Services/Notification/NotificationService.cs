@@ -125,7 +125,7 @@ namespace BusinessRepository.Services.Notification
         public async Task<bool> UpdatenotificationStatus(int userId, string domainname)
         {
                  var _context = DBContext.GetDbContext(domainname);
-            var notification = await _context.Mobile_Notification.FirstOrDefaultAsync(n => n.ToUserId == userId);
+            var notification = await _context.Mobile_Notification.FirstOrDefaultAsync(n => n.ToUserId == userId && n.Status == "false");
             if (notification != null)
             {
                 bool currentStatus = bool.Parse(notification.Status); // Convert the string to a boolean
@@ -178,7 +178,7 @@ namespace BusinessRepository.Services.Notification
         public async Task<bool> UpdatenotificationStatusSuperadmin(int userId)
         {
             var _context = DBContext.GetDbContext("PeltaLioCore");
-            var notification = await _context.Mobile_Notification.FirstOrDefaultAsync(n => n.ToUserId == userId);
+            var notification = await _context.Mobile_Notification.FirstOrDefaultAsync(n => n.ToUserId == userId && n.Status == "false");
             if (notification != null)
             {
                 bool currentStatus = bool.Parse(notification.Status); // Convert the string to a boolean
@@ -231,7 +231,7 @@ namespace BusinessRepository.Services.Notification
         public async Task<bool> UpdatenotificationStatuscourseadmin(int userId)
         {
             var _context = DBContext.GetDbContext("PeltaLioTestCore");
-            var notification = await _context.Mobile_Notification.FirstOrDefaultAsync(n => n.ToUserId == userId);
+            var notification = await _context.Mobile_Notification.FirstOrDefaultAsync(n => n.ToUserId == userId && n.Status == "false");
             if (notification != null)
             {
                 bool currentStatus = bool.Parse(notification.Status); // Convert the string to a boolean
