@@ -62,9 +62,14 @@ namespace BusinessRepository.Tests
             var service = app.Get<ITruck_Service>(scope);
             await service.CreateTruck(new CreateTruck_Details_Request { vehicle_Creations = new Vehicle_Creation { Vehicle_No = "TRK-SEARCH-1", Vehicle_Type = "Trailer", Status = true } }, "acme");
 
+            await service.CreateTruck(new CreateTruck_Details_Request { vehicle_Creations = new Vehicle_Creation { Vehicle_No = "TRK-SEARCH-2", Vehicle_Type = "Trailer", Status = true } }, "acme");
+
             var (data, _) = await service.GetTruckAsync(new CompanyRequest { Search = "TRK-SEARCH-1", page = 1, PageSize = 10 }, "acme");
+            var (page, total) = await service.GetTruckAsync(new CompanyRequest { Search = "TRK-SEARCH", page = 1, PageSize = 1 }, "acme");
 
             Assert.Single(data);
+            Assert.Single(page);
+            Assert.Equal(2, total);
         }
 
         [Fact]

@@ -88,12 +88,12 @@ namespace BusinessRepository.Services.Truck_Detail
                   .AsEnumerable()
                   .ToList();
             // totalCount is the number of rows in this second list, which comes from the same
-            // procedure called with the same Search, page and PageSize values.
+            // procedure called with the same Search on one page holding every match.
             var totalCountQuery = context.Set<Get_Vehicle>()
                 .FromSqlRaw("EXEC [dbo].[SP_GetTruck] @Search={0}, @Page={1}, @PageSize={2}",
                             queryParameters.Search ?? "",
-                            queryParameters.page,
-                            queryParameters.PageSize)
+                            1,
+                            int.MaxValue)
                 .AsEnumerable()
                 .ToList();
             var totalCount = totalCountQuery.Count();
