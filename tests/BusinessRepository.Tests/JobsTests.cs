@@ -82,6 +82,7 @@ namespace BusinessRepository.Tests
 
             Assert.Contains("Trip assigned", mail);
             Assert.Contains("Your trip starts at 9.", mail);
+            Assert.ThrowsAny<Exception>(() => app.Get<IEmail_Notification>(scope).SendEmail(new Message(new string[0], "Trip assigned", "Nobody to tell.")));
         }
 
         [Fact]

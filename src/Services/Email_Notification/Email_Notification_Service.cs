@@ -48,9 +48,10 @@ namespace BusinessRepository.Services.Email_Notification
             }
             catch (Exception ex)
             {
-                // Errors are written to the console and not rethrown, so SendEmail returns
-                // normally even when sending fails.
+                // Errors are written to the console and rethrown, so SendEmail fails when
+                // sending fails.
                 Console.WriteLine($"Error sending email: {ex.Message}");
+                throw;
             }
             finally
             {
