@@ -13,6 +13,7 @@ using DataLayer.Models.Master.Company;
 using DataLayer.Models.Master.Inspection_Driver;
 using DataLayer.Models.Master.Super_admin;
 using DataLayer.Models.Master.Trip_Driver;
+using DataLayer.Models.Request.Checklist;
 using DataLayer.Models.Request.Paging;
 using DataLayer.Models.Request.Subscription_PlanReq;
 using Microsoft.Extensions.DependencyInjection;
@@ -96,6 +97,24 @@ namespace BusinessRepository.Tests
             Assert.Single(items);
         }
     
+
+        [Fact]
+        public async Task Sub_item_update_counts_the_inspection_from_its_checklist()
+        {
+            using (var db = await new DatabaseConnectionService().CreateCompanyDbContextAsync("acme"))
+            {
+                db.Inspections.Add(new Inspection_Creation { inspection_id = "INS-62", user_id = 61, ck_count = "{\"ck_carinterior\":[{\"status\":7,\"Subitems\":[{\"status\":4,\"hotspots\":[]},{\"status\":7,\"hotspots\":[]}]}]}" });
+                await db.SaveChangesAsync();
+            }
+            using var scope = app.Scope();
+
+            Assert.True(await app.Get<IChecklist_Service>(scope).UpdateSubItemDetailsAsync(new SubItemUpdateDto { inspectionRefId = "INS-62" }, "acme"));
+
+            using var read = await new DatabaseConnectionService().CreateCompanyDbContextAsync("acme");
+            var inspection = read.Inspections.Single(i => i.inspection_id == "INS-62");
+            Assert.Equal(1, inspection.no_issues_count);
+            Assert.Equal(2, inspection.na_count);
+        }
 
         [Fact]
         public async Task Own_driver_inspection_comment_is_updated_and_an_unknown_one_is_refused()

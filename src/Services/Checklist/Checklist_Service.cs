@@ -189,7 +189,7 @@ namespace BusinessRepository.Services.Checklist
                 response.milagereading = updateDto.Milagereading ?? response.milagereading;
                 response.modified_by = updateDto.Modified_by ?? response.modified_by;
                 response.modified_at = DateTime.Now;
-                response.status = updateDto.Status;
+                response.status = updateDto.Status ?? response.status;
                 response.status_json = updateDto.Status_json ?? response.status_json;
                 response.defect_qty = updateDto.Defectqty ?? response.defect_qty;
                 response.ischeck = updateDto.IsCheck ?? response.ischeck;
@@ -298,6 +298,7 @@ namespace BusinessRepository.Services.Checklist
                     updateDto.overallMinorCount = finalMinorCount;
                     updateDto.overallMajorCount = finalMajorCount;
                     updateDto.overallNoIssuesCount = noIssuesCount;
+                    updateDto.notApplicableGrandTotal = noapplicable;
                 }
 
                 // Update inspection record
@@ -584,7 +585,7 @@ namespace BusinessRepository.Services.Checklist
                 .Where(x => x.inspection_id == insp_id)
                 .FirstOrDefaultAsync();
 
-            if (repsonse2 == null)
+            if (repsonse2 == null || response == null)
             {
                 return null;
             }
@@ -592,6 +593,11 @@ namespace BusinessRepository.Services.Checklist
             var Checklistjson = await _context.Checklistjsons
                 .Where(x => x.id == repsonse2.checklist_json_id && x.inspection_id == repsonse2.inspection_id)
                 .FirstOrDefaultAsync();
+
+            if (Checklistjson == null)
+            {
+                return null;
+            }
 
             response.ModelCkjsonId = repsonse2.checklist_json_id;
             response.ModelCkjson = Checklistjson.ck_json;

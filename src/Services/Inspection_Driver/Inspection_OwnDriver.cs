@@ -152,7 +152,7 @@ namespace BusinessRepository.Services.Inspection_Driver
         {
             // Parse throws on a null string or on text that is not valid JSON, and that exception
             // is not caught here.
-            var data = System.Text.Json.JsonDocument.Parse(jsonString);
+            using var data = System.Text.Json.JsonDocument.Parse(jsonString);
             int totalAcceptedCounts = 0;
             int totalRejectCounts = 0;
             int totalNaCounts = 0;
@@ -263,9 +263,9 @@ namespace BusinessRepository.Services.Inspection_Driver
                     throw new InvalidOperationException("Employee data not found.");
                 }
 
-                // Equal values count as missing data. Two nulls or two empty strings throw here,
-                // and so does the same user name in both fields, so that case sends nothing.
-                if (emailsendemployee.DistPrimarySupervisor == emailsendemployee.DistSecondarySupervisor)
+                // Two missing supervisors (null or empty) throw here; the same user name in both
+                // fields is one supervisor, who gets the message once.
+                if (string.IsNullOrEmpty(emailsendemployee.DistPrimarySupervisor) && string.IsNullOrEmpty(emailsendemployee.DistSecondarySupervisor))
                 {
                     throw new InvalidOperationException("Supervisor data not found.");
                 }
@@ -283,7 +283,7 @@ namespace BusinessRepository.Services.Inspection_Driver
                     }
                 }
 
-                if (!string.IsNullOrEmpty(emailsendemployee.DistSecondarySupervisor))
+                if (!string.IsNullOrEmpty(emailsendemployee.DistSecondarySupervisor) && emailsendemployee.DistSecondarySupervisor != emailsendemployee.DistPrimarySupervisor)
                 {
                     var secondarySupervisor = await secondarySupervisorNotifier.GetSupervisor(new equipment_Query { UserName = emailsendemployee.DistSecondarySupervisor });
                     if (secondarySupervisor != null && !string.IsNullOrEmpty(secondarySupervisor.Email))
