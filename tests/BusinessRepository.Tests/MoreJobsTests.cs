@@ -44,10 +44,17 @@ namespace BusinessRepository.Tests
             var admin = await service.CreateCourseAdmin(new Course_Createquest { courseadmin_name = "Cora", email = "cora@mail.test", phone = "555-0202", status = true });
 
             var (items, total) = await service.GetCourseAdminsAsync(new CompanyRequest { SearchTerm = "Cora" });
+            await service.CreateCourseAdmin(new Course_Createquest { courseadmin_name = "Cora Zed", email = "cora.zed@mail.test", phone = "555-0203", status = true });
+            await service.CreateCourse(new Create_Coursescs { courseadmin_id = admin.Courseadmin_id, course_name = "Cora's yard" });
+            await service.CreateCourse(new Create_Coursescs { courseadmin_id = admin.Courseadmin_id, course_name = "Cora's axles" });
 
             Assert.NotNull(await service.GetByCourseAdminIdNormal(admin.Courseadmin_id));
             Assert.True(total >= 1);
             Assert.NotEmpty(items);
+            Assert.Equal("Cora", (await service.GetCourseAdminsAsync(new CompanyRequest { SearchTerm = "Cora", SortBy = "coursename" })).Course[0].courseadmin_name);
+            Assert.Equal("Cora Zed", (await service.GetCourseAdminsAsync(new CompanyRequest { SearchTerm = "Cora", SortBy = "coursename_desc" })).Course[0].courseadmin_name);
+            Assert.Equal("Cora's axles", (await service.GetCoursesAsync(new Product_pagiingReqeust { SearchTerm = "Cora", SortBy = "coursename" })).Courses[0].course_name);
+            Assert.Equal("Cora's yard", (await service.GetCoursesAsync(new Product_pagiingReqeust { SearchTerm = "Cora", SortBy = "coursename_desc" })).Courses[0].course_name);
         }
 
         [Fact]
@@ -145,7 +152,7 @@ namespace BusinessRepository.Tests
             using (var db = new DataContext())
             {
                 var company = new company { CompanyName = "Acme", DomainName = "acme", Status = true };
-                db.Companies.Add(company);
+                db.Companies.AddRange(company, new company { CompanyName = "Acme Freight", DomainName = "acmefreight", Status = true });
                 await db.SaveChangesAsync();
                 id = company.Id;
             }
@@ -155,6 +162,8 @@ namespace BusinessRepository.Tests
             Assert.True(await service.UpdateCompanyStatus(new Update_Status { Id = id, Status = false }));
             Assert.False(await service.UpdateCompanyStatus(new Update_Status { Id = id, Status = null }));
             Assert.Equal(2, (await service.GetByCompanyIdNormal(id)).status);
+            Assert.Equal("Acme", (await service.GetCompaniesAsync(new CompanyRequest { SearchTerm = "acme", SortBy = "companyname" })).Users[0].CompanyName);
+            Assert.Equal("Acme Freight", (await service.GetCompaniesAsync(new CompanyRequest { SearchTerm = "acme", SortBy = "companyname-desc" })).Users[0].CompanyName);
         }
 
         [Fact]

@@ -146,8 +146,8 @@ namespace BusinessRepository.Services.Company
                     // before Skip and Take is left to the database.
                     switch (queryParameters.SortBy.ToLower())
                     {
-                        case "companyname":companysQuery = companysQuery.OrderByDescending(u => u.CompanyName); break;
-                        case "companyname-desc":companysQuery = companysQuery.OrderBy(u => u.CompanyName); break;
+                        case "companyname":companysQuery = companysQuery.OrderBy(u => u.CompanyName); break;
+                        case "companyname-desc":companysQuery = companysQuery.OrderByDescending(u => u.CompanyName); break;
                         case "email":companysQuery = companysQuery.OrderByDescending(u => u.Email); break;
                         case "status":companysQuery = companysQuery.OrderByDescending(u => u.Status == true); break;
                         case "date-desc":companysQuery = companysQuery.OrderByDescending(u => u.CreatedAt); break;

@@ -159,8 +159,8 @@ namespace BusinessRepository.Services.Course
                     // unmatched key applies no ordering.
                     switch(queryParameters.SortBy.ToLower())
                     {
-                        case "coursename": CourseQuery = CourseQuery.OrderByDescending(u => u.CourseAdminName); break;
-                        case "coursename_desc": CourseQuery = CourseQuery.OrderBy(u => u.CourseAdminName);break;
+                        case "coursename": CourseQuery = CourseQuery.OrderBy(u => u.CourseAdminName); break;
+                        case "coursename_desc": CourseQuery = CourseQuery.OrderByDescending(u => u.CourseAdminName);break;
                         case "email": CourseQuery = CourseQuery.OrderByDescending(u => u.Email); break;
                         case "status": CourseQuery = CourseQuery.OrderByDescending(u => u.Status == true); break;
                         case "date_desc": CourseQuery = CourseQuery.OrderByDescending(u => u.CreatedAt); break;
@@ -389,8 +389,8 @@ namespace BusinessRepository.Services.Course
                     // ordering, and no SortBy gives newest first.
                     switch (queryParameters.SortBy.ToLower())
                     {
-                        case "coursename": CourseQuery = CourseQuery.OrderByDescending(u => u.CourseName); break;
-                        case "coursename_desc": CourseQuery = CourseQuery.OrderBy(u => u.CourseName); break;
+                        case "coursename": CourseQuery = CourseQuery.OrderBy(u => u.CourseName); break;
+                        case "coursename_desc": CourseQuery = CourseQuery.OrderByDescending(u => u.CourseName); break;
                         case "status": CourseQuery = CourseQuery.OrderByDescending(u => u.Status == true); break;
                         case "date_desc": CourseQuery = CourseQuery.OrderByDescending(u => u.CreatedAt); break;
                         case "date_asc": CourseQuery = CourseQuery.OrderBy(u => u.CreatedAt); break;
