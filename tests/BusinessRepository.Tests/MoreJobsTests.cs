@@ -81,11 +81,16 @@ namespace BusinessRepository.Tests
             using var scope = app.Scope();
             var service = app.Get<IProduct_Service>(scope);
             await service.CreateProduct(new Product_Create { prod_name = "Tyre gauge", prod_description = "Digital" });
+            await service.CreateProduct(new Product_Create { prod_name = "Air gauge", prod_description = "Dial" });
 
-            var (items, total) = await service.GetProductsAsync(new Product_pagiingReqeust { SearchTerm = "Tyre gauge", PageNumber = 1, PageSize = 10 });
+            var (items, total) = await service.GetProductsAsync(new Product_pagiingReqeust { SearchBy = "Tyre gauge", PageNumber = 1, PageSize = 10 });
+            var (sorted, _) = await service.GetProductsAsync(new Product_pagiingReqeust { SearchBy = "gauge", sort = "prod_name:asc", PageNumber = 1, PageSize = 10 });
 
             Assert.Single(items);
             Assert.Equal(1, total);
+            Assert.Equal(new[] { "Air gauge", "Tyre gauge" }, sorted.Select(p => p.prod_name));
+            Assert.Null(await service.UpdateProduct(new Update_Product { Product_Id = 404404, prod_name = "None" }));
+            Assert.False(await service.UpdateProductStatus(new Update_Status { product_id = 404404, status = 1 }));
         }
 
         [Fact]

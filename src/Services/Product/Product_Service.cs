@@ -75,6 +75,7 @@ namespace BusinessRepository.Services.Product
             {
                 using var context = new NORVATIAOnlineLearningContext();
                 var update_product = await context.Product_Creation.FindAsync(product_Update.Product_Id);
+                if (update_product == null) return null;
                 update_product.prod_name = product_Update.prod_name;
                 update_product.prod_description = product_Update.prod_description;
                 update_product.category = product_Update.category;
@@ -91,6 +92,7 @@ namespace BusinessRepository.Services.Product
             {
                 using var context = new NORVATIAOnlineLearningContext();
                 Product_Creation tutorial = await context.Product_Creation.FindAsync(update_Status.product_id);
+                if (tutorial == null) return false;
                 tutorial.status = update_Status.status;
                 context.Update(tutorial);
                 await context.SaveChangesAsync();
@@ -165,9 +167,10 @@ namespace BusinessRepository.Services.Product
                     if (!string.IsNullOrWhiteSpace(sortBy))
                     {
                         sortBy = CommonHelper.ConvertToFirstCharUpper(sortBy);
-                        PropertyInfo? prop = typeof(Product_paging).GetProperty(sortBy);
+                        PropertyInfo? prop = typeof(Product_paging).GetProperty(sortBy, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
                         if (prop != null)
                         {
+                            sortBy = prop.Name;
                             if (sort.Length > 1 && sort[1].Trim().ToLower() == "asc")
                             {
                                 categories = categories.OrderBy(x => EF.Property<object>(x, sortBy));
