@@ -9,11 +9,14 @@ using BusinessRepository.IServices.IQuiz;
 using BusinessRepository.IServices.ITrip_Details;
 using BusinessRepository.IServices.IUserManagement;
 using BusinessRepository.IServices.Otp;
+using BusinessRepository.Services.Marketplace;
 using DataLayer.DBContext;
 using DataLayer.Models;
 using DataLayer.Models.Master.user;
 using DataLayer.Models.User;
 using DataLayer.Models.Master.Company;
+using DataLayer.Models.Master.MarketDetails;
+using DataLayer.Models.Master.Product_;
 using DataLayer.Models.Request.Course_Admin;
 using DataLayer.Models.Request.Courses;
 using DataLayer.Models.Request.Notification;
@@ -224,9 +227,30 @@ namespace BusinessRepository.Tests
                 await db.SaveChangesAsync();
             }
 
-            var listed = await app.Get<IMarketplace_Service>(scope).GetCoursesByAdminIdAsync(admin.Courseadmin_id, 2);
+            var seller = await courses.CreateCourseAdmin(new Course_Createquest { courseadmin_name = "Max", email = "max@mail.test", phone = "555-0506", status = true });
+            var sold = await courses.CreateCourse(new Create_Coursescs { courseadmin_id = seller.Courseadmin_id, course_name = "Night driving" });
+            using (var db = DBContext.GetDbContext("acme"))
+            {
+                db.Course_Admin_Dis_Table.Add(new Course_Admin_Dis_Table { CourseAdminId = seller.Courseadmin_id, Course_Admin_Name = "Max" });
+                db.Course_Admin_Dis_Location.AddRange(new[] { 1, 4, 4 }.Select(role => new Course_Admin_Dis_Location { CourseAdminId = seller.Courseadmin_id, CourseId = sold.CourseId, RoleId = role }));
+                db.Course_Process_Table.Add(new Course_Process_Table { CourseId = sold.CourseId, Hours = 1, Minutes = 30, Seconds = 20 });
+                db.Course_Content_Lecture.AddRange(new Course_Content_Lecture { CourseId = sold.CourseId }, new Course_Content_Lecture { CourseId = sold.CourseId });
+                db.Product_Creation.AddRange(new[] { (8079, "Fuel cover"), (8080, "Cargo cover") }.Select(p => new Product_Creation { ProductAdminId = p.Item1, Product_Name = p.Item2, DepartureDate = DateTime.Today, ReturnDate = DateTime.Today.AddDays(10) }));
+                db.Product_Admin_Dis_Table.AddRange(new Product_Admin_Dis_Table { ProductAdminId = 8079 }, new Product_Admin_Dis_Table { ProductAdminId = 8080 });
+                db.Product_Admin_Dis_Location.AddRange(new[] { (8079, 1), (8080, 1), (8080, 4), (8080, 4) }.Select(r => new Product_Admin_Dis_Location { ProductAdminId = r.Item1, ProductId = 1, RoleId = r.Item2 }));
+                await db.SaveChangesAsync();
+            }
+            var marketplace = app.Get<IMarketplace_Service>(scope);
+
+            var listed = await marketplace.GetCoursesByAdminIdAsync(admin.Courseadmin_id, 2);
+            var detail = await ((Marketplace_Service)marketplace).GetCourseAdminCoursesById(seller.Courseadmin_id);
+            var userDetail = await marketplace.GetCourseAdminCoursesById(seller.Courseadmin_id, 1);
+            var product = await marketplace.GetproductAdminProductsById(8080, 1);
 
             Assert.Equal("Load securing", Assert.Single(listed).Course_Name);
+            Assert.Equal((2, 1, 30, 20, 2), (detail.CourseHave, detail.TotalHour, detail.TotalMinutes, detail.TotalSeconds, detail.Total_Lesson));
+            Assert.Equal((2, 1, 30, 20, 2), (userDetail.CourseHave, userDetail.TotalHour, userDetail.TotalMinutes, userDetail.TotalSeconds, userDetail.Total_Lesson));
+            Assert.Equal(("Cargo cover", 2), (product.Product_Name, product.usercount));
         }
 
         [Fact]

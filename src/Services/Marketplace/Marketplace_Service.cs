@@ -127,7 +127,7 @@ namespace BusinessRepository.Services.Marketplace
                 ProductAdminId = productAdminId
             }
         )
-        .Where(combined => combined.ProductAdminId == productAdminId &&
+        .Where(combined => combined.AdminId == productAdminId &&
                            combined.RoleId == 1)
         .GroupBy(combined => combined.ProductAdminId)
         .Select(group => new
@@ -150,7 +150,7 @@ namespace BusinessRepository.Services.Marketplace
             City = group.First().City,
             Currency = group.First().currency,
             Description = group.First().Description,
-            UserCount = group.Where(combined => combined.RoleId == 4).Select(combined => combined.ProductId).Count()
+            UserCount = _context.Product_Admin_Dis_Location.Where(combined => combined.ProductAdminId == productAdminId && combined.RoleId == 4).Count()
         })
         .FirstOrDefaultAsync();
 
@@ -291,8 +291,8 @@ namespace BusinessRepository.Services.Marketplace
                     ApplicableVA = group.First().ApplicableVA,
                     currency = group.First().currency,
                     Description = group.First().Description,
-                    UserCount = group.Where(combined => combined.RoleId == 4).Select(combined => combined.Id).Count(),
-                    basicInfoCount = _context.Course_Basic_Information.Where(basicInfo=>basicInfo.CourseId ==courseAdminId).Join(
+                    UserCount = _context.Course_Admin_Dis_Location.Where(combined => combined.CourseAdminId == courseAdminId && combined.RoleId == 4).Count(),
+                    basicInfoCount = (int?)_context.Course_Basic_Information.Where(basicInfo=>basicInfo.CourseId ==courseAdminId).Join(
                         _context.Course_Prerequisite,
                         basicInfo => basicInfo.Id,
                         prerequisite => prerequisite.CourseBasicInfoId,
@@ -341,13 +341,13 @@ namespace BusinessRepository.Services.Marketplace
                     Course_Name = courseWithBasicInfo.CourseName,
                     TotalUser = courseWithBasicInfo.TotalUser,
                     CourseHave = courseWithBasicInfo.UserCount,
-                    TotalHour = _context.Course_Process_Table.Where(a => a.CourseId == courseWithBasicInfo.AdminId).Select(a => a.Hours).Sum(),
-                    TotalMinutes = _context.Course_Process_Table.Where(a => a.CourseId == courseWithBasicInfo.AdminId).Select(a => a.Minutes).Sum(),
-                    TotalSeconds = _context.Course_Process_Table.Where(a => a.CourseId == courseWithBasicInfo.AdminId).Select(a => a.Seconds).Sum(),
-                    Total_Lesson = _context.Course_Content_Lecture.Where(a => a.CourseId == courseWithBasicInfo.AdminId).Count(),
-                    Total_Quiz = _context.Course_Content_Quiz.Where(a => a.CourseId == courseWithBasicInfo.AdminId).Count(),
-                    Total_Assignment = _context.Course_Content_Assignment.Where(a => a.CourseId == courseWithBasicInfo.AdminId).Count(),
-                    TotalReference = _context.Course_Description_Document.Where(a => a.CourseId == courseWithBasicInfo.AdminId).Count(),
+                    TotalHour = _context.Course_Process_Table.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Select(a => a.Hours).Sum(),
+                    TotalMinutes = _context.Course_Process_Table.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Select(a => a.Minutes).Sum(),
+                    TotalSeconds = _context.Course_Process_Table.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Select(a => a.Seconds).Sum(),
+                    Total_Lesson = _context.Course_Content_Lecture.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Count(),
+                    Total_Quiz = _context.Course_Content_Quiz.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Count(),
+                    Total_Assignment = _context.Course_Content_Assignment.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Count(),
+                    TotalReference = _context.Course_Description_Document.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Count(),
                     IsApplicableAgent = courseWithBasicInfo.Applicableagents,
                     IsApplicableVAOptional = courseWithBasicInfo.ApplicableVA,
                     Currency = courseWithBasicInfo.currency,
@@ -412,8 +412,8 @@ namespace BusinessRepository.Services.Marketplace
                     ApplicableVA = group.First().ApplicableVA,
                     currency = group.First().currency,
                     Description = group.First().Description,
-                    UserCount = group.Where(combined => combined.RoleId == 4).Select(combined => combined.Id).Count(),
-                    basicInfoCount = _context.Course_Basic_Information.Where(basicInfo => basicInfo.CourseId == courseAdminId).Join(
+                    UserCount = _context.Course_Admin_Dis_Location.Where(combined => combined.CourseAdminId == courseAdminId && combined.RoleId == 4).Count(),
+                    basicInfoCount = (int?)_context.Course_Basic_Information.Where(basicInfo => basicInfo.CourseId == courseAdminId).Join(
                         _context.Course_Prerequisite,
                     basicInfo => basicInfo.Id,
                     prerequisite => prerequisite.CourseBasicInfoId,
@@ -475,6 +475,9 @@ namespace BusinessRepository.Services.Marketplace
                 }).FirstOrDefault();
                 if (courseprocess != null)
                 {
+                    hours = courseprocess.hours;
+                    minutes = courseprocess.minutes;
+                    seconds = courseprocess.seconds;
                     totalSeconds = hours * 3600 + minutes * 60 + seconds;
                 }
               
@@ -490,9 +493,9 @@ namespace BusinessRepository.Services.Marketplace
                     Course_Name = courseWithBasicInfo.CourseName,
                     TotalUser = courseWithBasicInfo.TotalUser,
                     CourseHave = courseWithBasicInfo.UserCount,
-                    TotalHour = totalSeconds,
-                    TotalMinutes = totalSeconds,
-                    TotalSeconds = totalSeconds,
+                    TotalHour = totalSeconds / 3600,
+                    TotalMinutes = totalSeconds % 3600 / 60,
+                    TotalSeconds = totalSeconds % 60,
                     Total_Lesson = _context.Course_Content_Lecture.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Count(),
                     Total_Quiz = _context.Course_Content_Quiz.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Count(),
                     Total_Assignment = _context.Course_Content_Assignment.Where(a => a.CourseId == courseWithBasicInfo.CourseCreationId).Count(),
