@@ -76,8 +76,14 @@ namespace BusinessRepository.Tests
             var plan = await service.CreateSubPricePlan(new Subscription_Create { Subname = "Fleet 10", Clientcode = "F10", Amount = 49m, Tripcount = 10 });
 
             var read = await service.GetByPlanIdNormal(plan.Subid);
+            await service.CreateSubPricePlan(new Subscription_Create { Subname = "Fleet 20", Clientcode = "F20", Amount = 89m, Tripcount = 20 });
+            var dropped = await service.CreateSubPricePlan(new Subscription_Create { Subname = "Fleet 30", Clientcode = "F30", Amount = 129m, Tripcount = 30 });
+            await service.DeletePricingPlanAsync(dropped.Subid);
+            var (page, total) = await service.GetAllDriverVehicleAsync(new CompanyRequest { PageNumber = 2, PageSize = 1 });
 
             Assert.Equal("Fleet 10", read.Subname);
+            Assert.Equal(plan.Subid, Assert.Single(page).Subscriptionid);
+            Assert.Equal(2, total);
         }
 
         [Fact]

@@ -43,7 +43,8 @@ namespace BusinessRepository.Services.Subscription_Plan
         public async Task<(List<DriverVehicle_All> items, int totalCount)> GetAllDriverVehicleAsync(CompanyRequest queryParameters)
         {
 
-            var items =await DBContext.Instance.SubPlanPriceCreation
+            var items = DBContext.Instance.SubPlanPriceCreation
+               .Where(x => x.DataState != DataLayer.Enums.DataState.Deleted)
                .OrderByDescending(x => x.Id)
                 .Join(DBContext.Instance.Subscriptionsubplan_OwnDriver,
                 vehicle => vehicle.Subscriptionid,
@@ -60,10 +61,9 @@ namespace BusinessRepository.Services.Subscription_Plan
                 
                 DataState = plan.DataState,
             
-            }).AsNoTracking().ToListAsync();
-            var totalCount = items.Count();
+            }).AsNoTracking();
 
-            return (items, totalCount);
+            return await PaginationUtility<DriverVehicle_All>.GetPagedAsync(items, queryParameters.PageNumber, queryParameters.PageSize);
         }
 
         public async Task<Subscriptionsubplan_OwnDriver> CreateSubPricePlan(Subscription_Create pricing_Plans)
@@ -168,8 +168,8 @@ namespace BusinessRepository.Services.Subscription_Plan
                     {
                         var tripprice = DBContext.Instance.PriceCreation
                         .Update(pricePlanCreation);
-                        await DBContext.Instance.SaveChangesAsync();
                     }
+                    await DBContext.Instance.SaveChangesAsync();
                     return true;
                 }
             }
