@@ -99,6 +99,7 @@ namespace BusinessRepository.Services.PricingPlan_Service
         {
             using var context = new NORVATIAOnlineLearningContext();
             var update = await context.pricing_plans.FindAsync(update_Priceplan.id);
+            if (update == null) return null;
             update.course_category_id = update_Priceplan.course_category_id;
             update.pricing_plan_title = update_Priceplan.pricing_plan_title; 
             update.pricing_plan_price = update_Priceplan.pricing_plan_price;
@@ -118,6 +119,7 @@ namespace BusinessRepository.Services.PricingPlan_Service
                 {
                     using var context = new NORVATIAOnlineLearningContext();
                     var status = await context.pricing_plans.FindAsync(update_Status.product_id);
+                    if (status == null) return false;
                     status.status = update_Status.status;
                     context.Update(status);
                 context.SaveChanges();
@@ -132,6 +134,7 @@ namespace BusinessRepository.Services.PricingPlan_Service
             {
                 using var context = new NORVATIAOnlineLearningContext();
                 var pricingPlan = await context.pricing_plans.FindAsync(id);
+                if (pricingPlan == null) return false;
 
                 pricingPlan.status = (int)EStatusFlags.Delete;
                 
