@@ -22,9 +22,7 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<DataLayer.Models.Request.Subscriber.Subscription_System> CreateSubscriptionUser(DataLayer.Models.Request.Subscriber.PaymentCompleteRequest subscription_Create, string domainname)
         {
-            var response = await new Generic_Pattern().Subscription_Caraiuser(subscription_Create, domainname);
-
-            return response;
+            return await new Generic_Pattern().Subscription_Caraiuser(subscription_Create, domainname);
         }
 
         /// <summary>
@@ -33,14 +31,12 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<(List<LannobexUserWithSubscription>, int)> GetUsersWithSubscriptionAsync(UserQueryParameters queryParameters)
         {
-            var users = await new Generic_Pattern().GetUsersWithSubscriptionAsync(queryParameters);
-            return users;
+            return await new Generic_Pattern().GetUsersWithSubscriptionAsync(queryParameters);
         }
 
         public async Task<List<SubscriptionWithAdminDetails>> GetSubscriptionsByUser(int user_id, string domainName)
         {
-            var response = await new Generic_Pattern().GetSubscriptionsByUser(user_id, domainName);
-            return response;
+            return await new Generic_Pattern().GetSubscriptionsByUser(user_id, domainName);
         }
 
         /// <summary>
@@ -49,8 +45,7 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<bool> DeleteSubscriber(int id)
         {
-            var response = await new Generic_Pattern().DeleteSubscriberById(id);
-            return response;
+            return await new Generic_Pattern().DeleteSubscriberById(id);
         }
 
         /// <summary>
@@ -59,9 +54,7 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<DataLayer.Models.Master.Subscription_table.OwnRegistration_Subscription> CreateSubscriptionowner(Subscription_Request subscription_Create, string domainname)
         {
-            var response = await new Generic_Pattern().Subscription(subscription_Create, domainname);
-
-            return response;
+            return await new Generic_Pattern().Subscription(subscription_Create, domainname);
         }
 
         /// <summary>
@@ -70,16 +63,12 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<string> CreatePaymentIntentAsync(string paymentMethodToken, decimal amount, string currency = "usd")
         {
-            var response = await new Generic_Pattern().CreatePaymentIntentAsync(paymentMethodToken,amount,currency);
-
-            return response;
+            return await new Generic_Pattern().CreatePaymentIntentAsync(paymentMethodToken,amount,currency);
         }
 
         public async Task<DataLayer.Models.Master.Subscription_table.Marketplace_Subscription> CreateSubscriptionmarket(Subscription_Requestmarket subscription_Create, string domainname)
         {
-            var response = await new Generic_Pattern().Subscriptionmarket(subscription_Create, domainname);
-
-            return response;
+            return await new Generic_Pattern().Subscriptionmarket(subscription_Create, domainname);
         }
 
         /// <summary>
@@ -88,16 +77,12 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<DataLayer.Models.Master.Subscription_table.CompanyRegistration_Subscription> CreateSubscriptioncompany(Subscription_Requestcompany subscription_Create)
         {
-            var response = await new Generic_Pattern().Subscriptioncompany(subscription_Create);
-
-            return response;
+            return await new Generic_Pattern().Subscriptioncompany(subscription_Create);
         }
 
         public async Task<DataLayer.Models.Master.Plans.Fleetdriver_Marketsubscription> CreateSubscriptionmarketfleet(Subscription_Requestmarketfleet subscription_Create, string domainname)
         {
-            var response = await new Generic_Pattern().Subscriptionmarketfleet(subscription_Create, domainname);
-
-            return response;
+            return await new Generic_Pattern().Subscriptionmarketfleet(subscription_Create, domainname);
         }
       
 
@@ -108,9 +93,7 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<ChargeResource> TestPayment(string paymentToken, CreateCustomerResource resource, long amount, CancellationToken cancellationToken)
         {
-            var response = await new Generic_Pattern().TestPayment(paymentToken,resource,amount,cancellationToken);
-
-            return response;
+            return await new Generic_Pattern().TestPayment(paymentToken,resource,amount,cancellationToken);
         }
 
         /// <summary>
@@ -119,9 +102,7 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<DataLayer.Models.Request.Subscriber.SubscriptionWithBadgeCountDto> GetCourseAdminSubscriptionsAsync(int courseAdminId, int userId)
         {
-            var response = await new Generic_Pattern().GetCourseAdminSubscriptionsAsync(courseAdminId, userId);
-
-            return response;
+            return await new Generic_Pattern().GetCourseAdminSubscriptionsAsync(courseAdminId, userId);
         }
         /// <summary>
         /// Takes the same two ids as GetCourseAdminSubscriptionsAsync and returns the DTO sequence
@@ -129,8 +110,7 @@ namespace BusinessRepository.Services.Subscribers
         /// </summary>
         public async Task<IEnumerable<DataLayer.Models.Request.Subscriber.CourseQuizDetailsDto>> GetFormattedCourseDetailsAsync(int courseAdminId, int userId)
         {
-            var response = await new Generic_Pattern().GetFormattedCourseDetailsAsync(courseAdminId, userId);
-            return response;
+            return await new Generic_Pattern().GetFormattedCourseDetailsAsync(courseAdminId, userId);
         }
     }
 }
