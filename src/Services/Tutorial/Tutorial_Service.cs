@@ -85,8 +85,7 @@ namespace BusinessRepository.Services.Tutorial
             using BusinessrepoContext context = new();
             try
             {
-                var result = await context.tutorials.Include(a => a.SubjectIdNavigation).Include(a => a.TutorialTypeIdNavigation).Include(a => a.SubCategoryIdNavigation).Include(a => a.CourseLevelNavigation).Where(a => a.IsDeleted != true).ToListAsync();
-                return result;
+                return await context.tutorials.Include(a => a.SubjectIdNavigation).Include(a => a.TutorialTypeIdNavigation).Include(a => a.SubCategoryIdNavigation).Include(a => a.CourseLevelNavigation).Where(a => a.IsDeleted != true).ToListAsync();
             }
             catch (Exception ex)
             {
@@ -104,8 +103,7 @@ namespace BusinessRepository.Services.Tutorial
                 // brace-wrapped guid still matches. Malformed or null input throws, and that throw
                 // turns into null below.
                 var guid = Guid.Parse(tutorialId.tutorial_guid); 
-                var result = await context.tutorials.FirstOrDefaultAsync(a => a.tutorialGuid == guid.ToString());
-                return result;
+                return await context.tutorials.FirstOrDefaultAsync(a => a.tutorialGuid == guid.ToString());
             }
             catch (Exception ex)
             {
@@ -234,8 +232,7 @@ namespace BusinessRepository.Services.Tutorial
             using BusinessrepoContext context = new();
             try
             { 
-                var result = await context.tutorials.FirstOrDefaultAsync(a => a.tutorialId== id);
-                return result;
+                return await context.tutorials.FirstOrDefaultAsync(a => a.tutorialId== id);
             }
             catch (Exception ex)
             {
