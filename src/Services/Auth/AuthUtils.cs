@@ -61,8 +61,7 @@ namespace BusinessRepository.Services.Auth
             };
 
             var token = tokenHandler.CreateToken(tokenDescriptor);
-            var stringToken = tokenHandler.WriteToken(token);
-            return stringToken;
+            return tokenHandler.WriteToken(token);
         }
 
         public string GenerateJwtToken(Courseadmin courseadmin)
@@ -92,9 +91,7 @@ namespace BusinessRepository.Services.Auth
             };
 
             var token = tokenHandler.CreateToken(tokenDescriptor);
-            var stringToken = tokenHandler.WriteToken(token);
-
-            return stringToken;
+            return tokenHandler.WriteToken(token);
         }
 
 
@@ -125,8 +122,7 @@ namespace BusinessRepository.Services.Auth
             };
 
             var token = tokenHandler.CreateToken(tokenDescriptor);
-            var stringToken = tokenHandler.WriteToken(token);
-            return stringToken;
+            return tokenHandler.WriteToken(token);
         }
 
 
@@ -159,8 +155,7 @@ namespace BusinessRepository.Services.Auth
             };
 
             var token = tokenHandler.CreateToken(tokenDescriptor);
-            var stringToken = tokenHandler.WriteToken(token);
-            return stringToken;
+            return tokenHandler.WriteToken(token);
         }
 
 
