@@ -346,7 +346,6 @@ namespace BusinessRepository.Services.Tutorial.User
                 }
             }
 
-            string photoUrl = null;
             if (user.Photo != null && user.Photo.File != null)
             {
                 string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(user.Photo.File.FileName);
@@ -364,8 +363,7 @@ namespace BusinessRepository.Services.Tutorial.User
                 {
                     await user.Photo.File.CopyToAsync(fileStream);
                 }
-                photoUrl = "/Controllers/Driver/image/" + originalFileName;
-                user.ProfilePhoto = photoUrl;
+                user.ProfilePhoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
             var result = await _contextuser.UpdateUserAsync(user, domainname);
@@ -415,7 +413,6 @@ namespace BusinessRepository.Services.Tutorial.User
                 return new User_Creation { Message = "Email is already taken.", Success = false };
             }
 
-            string photoUrl = null;
             if (user.Photo != null && user.Photo.File != null)
             {
                 string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(user.Photo.File.FileName);
@@ -437,8 +434,7 @@ namespace BusinessRepository.Services.Tutorial.User
                 {
                     await user.Photo.File.CopyToAsync(fileStream);
                 }
-                photoUrl = "/Controllers/Driver/image/" + originalFileName;
-                user.ProfilePhoto = photoUrl;
+                user.ProfilePhoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
             var result = await _contextuser.Updatefleet(user, domainname);
@@ -488,7 +484,6 @@ namespace BusinessRepository.Services.Tutorial.User
                 return new User_Creation { Message = "Email is already taken.", Success = false };
             }
 
-            string photoUrl = null;
             if (user.Photo != null && user.Photo.File != null)
             {
                 string originalFileName = Guid.NewGuid() + "_" + Path.GetFileName(user.Photo.File.FileName);
@@ -510,8 +505,7 @@ namespace BusinessRepository.Services.Tutorial.User
                 {
                     await user.Photo.File.CopyToAsync(fileStream);
                 }
-                photoUrl = "/Controllers/Driver/image/" + originalFileName;
-                user.ProfilePhoto = photoUrl;
+                user.ProfilePhoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
             var result = await _contextuser.Updateservice(user, domainname);
@@ -823,8 +817,7 @@ namespace BusinessRepository.Services.Tutorial.User
                 }
 
                 // Set the URL of the saved photo
-                var photoUrl = "/Controllers/Driver/image/" + originalFileName;
-                request.adminphoto = photoUrl;
+                request.adminphoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
             var result = await _contextuser.Updateadminprofile(request, domainname);
@@ -882,10 +875,9 @@ namespace BusinessRepository.Services.Tutorial.User
             }
             if (request.Photo != null && request.Photo.File != null)
             {
-                var allowedExtensions = photoExtensions;
                 var extension = Path.GetExtension(request.Photo.File.FileName).ToLowerInvariant();
 
-                if (!allowedExtensions.Contains(extension))
+                if (!photoExtensions.Contains(extension))
                 {
                     return new User_Creation
                     {
@@ -918,13 +910,10 @@ namespace BusinessRepository.Services.Tutorial.User
                 }
 
                 // Save photoUrl
-                var photoUrl = "/Controllers/Driver/image/" + originalFileName;
-                request.ProfilePhoto = photoUrl;
+                request.ProfilePhoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
-            var result = await _contextuser.UpdateMobileprofile(request, domainname);
-
-            return result;
+            return await _contextuser.UpdateMobileprofile(request, domainname);
         }
 
         public async Task<UserWithCompanyDetails> GetMobileUserById(Get_MobileUser user_Request, string domainname)
