@@ -133,15 +133,15 @@ namespace BusinessRepository.Services.Tutorial.User
               .Select(sa => sa.Email)
               .ToListAsync();
 
-            var isUniquePhone = await _location_Context.Isphoneexist(adminEmails, userResponse.PhoneNumber, domainname);
-            if (isUniquePhone != null)
+            var userWithPhone = await _location_Context.Isphoneexist(adminEmails, userResponse.PhoneNumber, domainname);
+            if (userWithPhone != null)
             {
                 response.Message = "Phone number is already taken.";
                 return response;
             }
 
-            var isUniqueEmail = await _location_Context.Isemailexist(adminEmails, userResponse.Email, domainname);
-            if (isUniqueEmail != null)
+            var userWithEmail = await _location_Context.Isemailexist(adminEmails, userResponse.Email, domainname);
+            if (userWithEmail != null)
             {
                 response.Message = "Email is already taken.";
                 return response;
@@ -218,15 +218,15 @@ namespace BusinessRepository.Services.Tutorial.User
               .Select(sa => sa.Email)
               .ToListAsync();
 
-            var isUniquePhone = await _location_Context.Isphoneexist(adminEmails, userResponse.PhoneNumber, domainname);
-            if (isUniquePhone != null)
+            var userWithPhone = await _location_Context.Isphoneexist(adminEmails, userResponse.PhoneNumber, domainname);
+            if (userWithPhone != null)
             {
                 response.Message = "Phone number is already taken.";
                 return response;
             }
 
-            var isUniqueEmail = await _location_Context.Isemailexist(adminEmails, userResponse.Email, domainname);
-            if (isUniqueEmail != null)
+            var userWithEmail = await _location_Context.Isemailexist(adminEmails, userResponse.Email, domainname);
+            if (userWithEmail != null)
             {
                 response.Message = "Email is already taken.";
                 return response;
@@ -330,8 +330,8 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (user.PhoneNumber != null)
             {
-                var isUniquePhone = await _location_Context.Isphoneexist(adminEmails, user.PhoneNumber, domainname);
-                if (isUniquePhone != null)
+                var userWithPhone = await _location_Context.Isphoneexist(adminEmails, user.PhoneNumber, domainname);
+                if (userWithPhone != null)
                 {
                     return new User_Creation { Message = "Phone number is already taken.", Success = false };
                 }
@@ -339,8 +339,8 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (user.Email != null)
             {
-                var isUniqueEmail = await _location_Context.Isemailexist(adminEmails, user.Email, domainname);
-                if (isUniqueEmail != null)
+                var userWithEmail = await _location_Context.Isemailexist(adminEmails, user.Email, domainname);
+                if (userWithEmail != null)
                 {
                     return new User_Creation { Message = "Email is already taken.", Success = false };
                 }
@@ -401,14 +401,14 @@ namespace BusinessRepository.Services.Tutorial.User
             .Select(sa => sa.Email)
             .ToListAsync();
 
-            var isUniquePhone = await _location_Context.Isphoneexist(adminEmails, user.PhoneNumber, domainname);
-            if (isUniquePhone != null)
+            var userWithPhone = await _location_Context.Isphoneexist(adminEmails, user.PhoneNumber, domainname);
+            if (userWithPhone != null)
             {
                 return new User_Creation { Message = "Phone number is already taken.", Success = false };
             }
 
-            var isUniqueEmail = await _location_Context.Isemailexist(adminEmails, user.Email, domainname);
-            if (isUniqueEmail != null)
+            var userWithEmail = await _location_Context.Isemailexist(adminEmails, user.Email, domainname);
+            if (userWithEmail != null)
             {
                 return new User_Creation { Message = "Email is already taken.", Success = false };
             }
@@ -472,14 +472,14 @@ namespace BusinessRepository.Services.Tutorial.User
             .Select(sa => sa.Email)
             .ToListAsync();
 
-            var isUniquePhone = await _location_Context.Isphoneexist(adminEmails, user.PhoneNumber, domainname);
-            if (isUniquePhone != null)
+            var userWithPhone = await _location_Context.Isphoneexist(adminEmails, user.PhoneNumber, domainname);
+            if (userWithPhone != null)
             {
                 return new User_Creation { Message = "Phone number is already taken.", Success = false };
             }
 
-            var isUniqueEmail = await _location_Context.Isemailexist(adminEmails, user.Email, domainname);
-            if (isUniqueEmail != null)
+            var userWithEmail = await _location_Context.Isemailexist(adminEmails, user.Email, domainname);
+            if (userWithEmail != null)
             {
                 return new User_Creation { Message = "Email is already taken.", Success = false };
             }
@@ -776,8 +776,8 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (request.phone_number != null)
             {
-                var isUniquePhone = await _location_Context.Isphoneexist(adminEmails, request.phone_number, domainname);
-                if (isUniquePhone != null)
+                var userWithPhone = await _location_Context.Isphoneexist(adminEmails, request.phone_number, domainname);
+                if (userWithPhone != null)
                 {
                     return new User_Creation { Message = "Phone number is already taken.", Success = false };
                 }
@@ -785,8 +785,8 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (request.email != null)
             {
-                var isUniqueEmail = await _location_Context.Isemailexist(adminEmails, request.email, domainname);
-                if (isUniqueEmail != null)
+                var userWithEmail = await _location_Context.Isemailexist(adminEmails, request.email, domainname);
+                if (userWithEmail != null)
                 {
                     return new User_Creation { Message = "Email is already taken.", Success = false };
                 }
@@ -858,8 +858,8 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (request.PhoneNumber != null)
             {
-                var isUniquePhone = await _location_Context.Isphoneexist(adminEmails, request.PhoneNumber, domainname);
-                if (isUniquePhone != null)
+                var userWithPhone = await _location_Context.Isphoneexist(adminEmails, request.PhoneNumber, domainname);
+                if (userWithPhone != null)
                 {
                     return new User_Creation { Message = "Phone number is already taken.", Success = false };
                 }
@@ -867,8 +867,8 @@ namespace BusinessRepository.Services.Tutorial.User
 
             if (request.Email != null)
             {
-                var isUniqueEmail = await _location_Context.Isemailexist(adminEmails, request.Email, domainname);
-                if (isUniqueEmail != null)
+                var userWithEmail = await _location_Context.Isemailexist(adminEmails, request.Email, domainname);
+                if (userWithEmail != null)
                 {
                     return new User_Creation { Message = "Email is already taken.", Success = false };
                 }
