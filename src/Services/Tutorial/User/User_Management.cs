@@ -551,8 +551,8 @@ namespace BusinessRepository.Services.Tutorial.User
                 if (user != null)
                 {
                     await _userManager.RemoveFromRoleAsync(user, Enumerable.Constant.Driver);
-                    var isdelete1 = await _permission_Repository.RoleExitforUser(user.Id, org_id);
-                    if (isdelete1)
+                    var hasRolePermission = await _permission_Repository.RoleExitforUser(user.Id, org_id);
+                    if (hasRolePermission)
                     {
                         await _permission_Repository.deleteuserrolepermission(user.Id, org_id);
                     }
@@ -627,8 +627,8 @@ namespace BusinessRepository.Services.Tutorial.User
                 if (user != null)
                 {
                     await _userManager.RemoveFromRoleAsync(user, user.RoleName);
-                    var isdelete1 = await _permission_Repository.RoleExitforUser(user.Id, org_id);
-                    if (isdelete1)
+                    var hasRolePermission = await _permission_Repository.RoleExitforUser(user.Id, org_id);
+                    if (hasRolePermission)
                     {
                         await _permission_Repository.deleteuserrolepermission(user.Id, org_id);
                     }
@@ -699,8 +699,8 @@ namespace BusinessRepository.Services.Tutorial.User
                 if (user != null)
                 {
                     await _userManager.RemoveFromRoleAsync(user, user.RoleName);
-                    var isdelete1 = await _permission_Repository.RoleExitforUser(user.Id, org_id);
-                    if (isdelete1)
+                    var hasRolePermission = await _permission_Repository.RoleExitforUser(user.Id, org_id);
+                    if (hasRolePermission)
                     {
                         await _permission_Repository.deleteuserrolepermission(user.Id, org_id);
                     }
