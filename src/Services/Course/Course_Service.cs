@@ -83,12 +83,12 @@ namespace BusinessRepository.Services.Course
         {
             using (var _context = new DataContext())
             {
-                var comp = await _context.Courseadmins.FirstOrDefaultAsync(a => a.CourseAdminId == update_Status.Id && a.IsDeleted == false);
+                var courseAdmin = await _context.Courseadmins.FirstOrDefaultAsync(a => a.CourseAdminId == update_Status.Id && a.IsDeleted == false);
                 // A null Status is rejected here, before the cast below, which would otherwise
                 // throw.
-                if (comp == null || update_Status.Status == null)
+                if (courseAdmin == null || update_Status.Status == null)
                     return false;
-                comp.Status = (bool)update_Status.Status;
+                courseAdmin.Status = (bool)update_Status.Status;
                 await _context.SaveChangesAsync();
                 return true;
             }
@@ -100,11 +100,11 @@ namespace BusinessRepository.Services.Course
             {
                 // IsDeleted is not filtered in the lookup, so deleting an already-deleted admin
                 // returns false instead of saving again.
-                var comp = await _context.Courseadmins.FirstOrDefaultAsync(a => a.CourseAdminId == id);
-                if (comp == null || comp.IsDeleted == true)
+                var courseAdmin = await _context.Courseadmins.FirstOrDefaultAsync(a => a.CourseAdminId == id);
+                if (courseAdmin == null || courseAdmin.IsDeleted == true)
                     return false;
-                comp.IsDeleted = true;
-                _context.Update(comp);
+                courseAdmin.IsDeleted = true;
+                _context.Update(courseAdmin);
                 await _context.SaveChangesAsync();
                 return true;
             }
@@ -311,12 +311,12 @@ namespace BusinessRepository.Services.Course
         {
             using (var _context = new DataContext())
             {
-                var comp = await _context.Courses.FirstOrDefaultAsync(a => a.CourseId == update_Status.Id && a.IsDeleted == false);
+                var course = await _context.Courses.FirstOrDefaultAsync(a => a.CourseId == update_Status.Id && a.IsDeleted == false);
                 // Returns false for a null Status before the cast, and for a course that is
                 // missing or deleted.
-                if (comp == null || update_Status.Status == null)
+                if (course == null || update_Status.Status == null)
                     return false;
-                comp.Status = (bool)update_Status.Status;
+                course.Status = (bool)update_Status.Status;
                 await _context.SaveChangesAsync();
                 return true;
             }
@@ -326,14 +326,14 @@ namespace BusinessRepository.Services.Course
         {
             using (var _context = new DataContext())
             {
-                var comp = await _context.Courses.FirstOrDefaultAsync(a => a.CourseId == id);
+                var course = await _context.Courses.FirstOrDefaultAsync(a => a.CourseId == id);
                 // The lookup ignores IsDeleted, so a repeated delete returns false. DeletedBy
                 // records the id passed in by the caller.
-                if (comp == null || comp.IsDeleted == true)
+                if (course == null || course.IsDeleted == true)
                     return false;
-                comp.IsDeleted = true;
-                comp.DeletedBy = deleted_by;
-                 _context.Update(comp);
+                course.IsDeleted = true;
+                course.DeletedBy = deleted_by;
+                 _context.Update(course);
                 await _context.SaveChangesAsync();
                 return true;
             }
@@ -418,7 +418,7 @@ namespace BusinessRepository.Services.Course
                 // Paging is applied before this join. The inner join keeps only courses whose
                 // CourseAdminId matches an admin row, and it does not check the admin's IsDeleted.
                 // A null tag list comes back as an empty list.
-                var pagedusers = await CourseQuery
+                var pagedCourses = await CourseQuery
                 .Join(
     _context.Courseadmins,
     course => course.CourseAdminId,
@@ -452,7 +452,7 @@ namespace BusinessRepository.Services.Course
     })
     .ToListAsync();
 
-                return (pagedusers, totalItems);
+                return (pagedCourses, totalItems);
             }
         }
 

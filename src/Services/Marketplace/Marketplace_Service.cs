@@ -172,7 +172,7 @@ namespace BusinessRepository.Services.Marketplace
 
                 if (productsWithUserCount != null)
             {
-                var courseDetail = new MarketPlaceProductDetail
+                var productDetail = new MarketPlaceProductDetail
                 {
                     ProductAdminId = productsWithUserCount.AdminId,
                     Product_Admin_Name = productsWithUserCount.AdminName,
@@ -197,7 +197,7 @@ namespace BusinessRepository.Services.Marketplace
 
                 };
 
-                return courseDetail;
+                return productDetail;
             }
             else
             {

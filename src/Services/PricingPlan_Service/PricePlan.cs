@@ -20,7 +20,7 @@ namespace BusinessRepository.Services.PricingPlan_Service
             try
             {
                 using var context = new NORVATIAOnlineLearningContext();
-                pricing_plans cource = new()
+                pricing_plans pricingPlan = new()
                 {
                     course_category_id = pricing_Plans.course_category_id,
 
@@ -33,9 +33,9 @@ namespace BusinessRepository.Services.PricingPlan_Service
                     pricing_plan_duration = pricing_Plans.pricing_plan_duration,
                     pricing_plan_tags = pricing_Plans.pricing_plan_tags,
                 };
-                context.Add(cource);
+                context.Add(pricingPlan);
                 await context.SaveChangesAsync();
-                return cource;
+                return pricingPlan;
             }
             catch (Exception ex) { throw ex; }
 

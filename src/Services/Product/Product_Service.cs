@@ -91,10 +91,10 @@ namespace BusinessRepository.Services.Product
             try
             {
                 using var context = new NORVATIAOnlineLearningContext();
-                Product_Creation tutorial = await context.Product_Creation.FindAsync(update_Status.product_id);
-                if (tutorial == null) return false;
-                tutorial.status = update_Status.status;
-                context.Update(tutorial);
+                Product_Creation product = await context.Product_Creation.FindAsync(update_Status.product_id);
+                if (product == null) return false;
+                product.status = update_Status.status;
+                context.Update(product);
                 await context.SaveChangesAsync();
                 return true;
             }

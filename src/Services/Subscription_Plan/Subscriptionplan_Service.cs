@@ -47,8 +47,8 @@ namespace BusinessRepository.Services.Subscription_Plan
                .Where(x => x.DataState != DataLayer.Enums.DataState.Deleted)
                .OrderByDescending(x => x.Id)
                 .Join(DBContext.Instance.Subscriptionsubplan_OwnDriver,
-                vehicle => vehicle.Subscriptionid,
-                vehicleModel => vehicleModel.Subid,
+                plan => plan.Subscriptionid,
+                subplan => subplan.Subid,
             (plan, subplan) => new DriverVehicle_All
             {
                 Id= plan.Id,
