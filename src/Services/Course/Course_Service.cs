@@ -347,8 +347,7 @@ namespace BusinessRepository.Services.Course
                 // under the courses folder.
                 if (uploadedFiles == null || uploadedFiles.Length == 0)
                     return null;
-              var imageurl = await ImageStorageService.SaveImageAsync(uploadedFiles, folderName: "courses");
-            return imageurl; 
+              return await ImageStorageService.SaveImageAsync(uploadedFiles, folderName: "courses");
             }
         }
 

@@ -17,8 +17,7 @@ namespace BusinessRepository.Services.Data
             // Every call waits 500 ms, and the returned string is the same whatever domainName is
             // passed.
             await Task.Delay(500);
-            string connectionString = DbSettings.ConnectionString;
-            return connectionString;
+            return DbSettings.ConnectionString;
         }
 
         public async Task<Child_dbcontext> CreateCompanyDbContextAsync(string domainName)

@@ -153,8 +153,7 @@ namespace BusinessRepository.Services.PricingPlan_Service
             try
             {
                 using var context = new NORVATIAOnlineLearningContext();
-                var findById = await context.pricing_plans.FindAsync(id);
-                return findById;
+                return await context.pricing_plans.FindAsync(id);
             }catch (Exception ex) { throw ex; }
         }
 

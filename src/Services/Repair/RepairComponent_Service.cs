@@ -18,14 +18,12 @@ namespace BusinessRepository.Services.Repair
     {
         public async Task<RepairComponents> CreateRepairComponent(RepairComponents_Create repairComponents_Create, int repair_id, string domainname)
         {
-            var response = await new Generic_Pattern().CreateRepairComponent(repairComponents_Create, repair_id, domainname);
-            return response;
+            return await new Generic_Pattern().CreateRepairComponent(repairComponents_Create, repair_id, domainname);
         }
 
         public async Task<RepairComponents> UpdateRepairComponentAsync(RepairComponent_Update repairComponent_update, string domainname)
         {
-            var response = await new Generic_Pattern().UpdateRepairComponentAsync(repairComponent_update, domainname);
-            return response;
+            return await new Generic_Pattern().UpdateRepairComponentAsync(repairComponent_update, domainname);
         }
 
         /// <summary>
@@ -34,14 +32,12 @@ namespace BusinessRepository.Services.Repair
         /// </summary>
         public async Task<RepairComponents> GetRepairComponentByIdNormal(int repair_id, string domainname)
         {
-            var response = await new Generic_Pattern().GetRepairComponentByIdNormal(repair_id, domainname);
-            return response;
+            return await new Generic_Pattern().GetRepairComponentByIdNormal(repair_id, domainname);
         }
 
         public async Task<List<RepairComponents>> GetRepairComponentByRepairId(int repair_id, string domainname)
         {
-            var response = await new Generic_Pattern().GetRepairComponentByRepairId(repair_id, domainname);
-            return response;
+            return await new Generic_Pattern().GetRepairComponentByRepairId(repair_id, domainname);
         }
 
         /// <summary>
@@ -50,15 +46,12 @@ namespace BusinessRepository.Services.Repair
         /// </summary>
         public async Task<Invoice_repaircomponents> CreateInvoicerepaircomponent(Create_Invoicerepaicomp create_Invoicerepaicomp, int invoiceid, string domainname)
         {
-            var response = await new Generic_Pattern().CreateInvoicerepaircomponent(create_Invoicerepaicomp, invoiceid, domainname);
-            return response;
+            return await new Generic_Pattern().CreateInvoicerepaircomponent(create_Invoicerepaicomp, invoiceid, domainname);
         }
 
         public async Task<Invoice_repaircomponents> UpdateInvoicerepaircomponent(Update_Invoicerepaicomp update_Invoicerepaicomp, string domainname)
         {
-            var response = await new Generic_Pattern().UpdateInvoicerepaircomponent(update_Invoicerepaicomp, domainname);
-
-            return response;
+            return await new Generic_Pattern().UpdateInvoicerepaircomponent(update_Invoicerepaicomp, domainname);
         }
 
       

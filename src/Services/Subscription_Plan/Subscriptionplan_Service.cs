@@ -89,9 +89,8 @@ namespace BusinessRepository.Services.Subscription_Plan
         }
         public async Task<Subscriptionsubplan_OwnDriver> GetByPlanId(Price_GetId price_GetId)
         {
-            var plan = await DBContext.Instance.Subscriptionsubplan_OwnDriver
+            return await DBContext.Instance.Subscriptionsubplan_OwnDriver
                     .AsNoTracking().FirstOrDefaultAsync(x => x.Subid == price_GetId.Id);
-        return plan;
         }
         public async Task<Subscriptionsubplan_OwnDriver> UpdateSubPricePlanAsync(Subscription_Update update_Priceplan)
         {
@@ -139,10 +138,9 @@ namespace BusinessRepository.Services.Subscription_Plan
 
         public async Task<Subscriptionsubplan_OwnDriver> GetByPlanIdNormal(int id)
         {
-          var  plan =await DBContext.Instance.Subscriptionsubplan_OwnDriver
+          return await DBContext.Instance.Subscriptionsubplan_OwnDriver
                 .AsNoTracking()
                 .FirstOrDefaultAsync(x => x.Subid == id);
-            return plan;
         }
         public async Task<bool> UpdatePlanStatus(Update_Status update_Status)
         {   var update = await DBContext.Instance.Subscriptionsubplan_OwnDriver
@@ -205,9 +203,8 @@ namespace BusinessRepository.Services.Subscription_Plan
 
         public async Task<IEnumerable<Subscriptionsubplan_OwnDriver>> GetPricePlanall()
         {
-            var items =await DBContext.Instance.Subscriptionsubplan_OwnDriver.Where(x => x.DataState != DataLayer.Enums.DataState.Deleted
+            return await DBContext.Instance.Subscriptionsubplan_OwnDriver.Where(x => x.DataState != DataLayer.Enums.DataState.Deleted
                                                     ).AsNoTracking().ToListAsync();
-            return items;
         }
     }
 }
