@@ -164,7 +164,7 @@ namespace BusinessRepository.Services.Subscription_Plan
 
                     if (pricePlanCreation  is not null)
                     {
-                        var tripprice = DBContext.Instance.PriceCreation
+                        DBContext.Instance.PriceCreation
                         .Update(pricePlanCreation);
                     }
                     await DBContext.Instance.SaveChangesAsync();
@@ -194,7 +194,7 @@ namespace BusinessRepository.Services.Subscription_Plan
                     await DBContext.Instance.SubPlanPriceCreation_SNAP.AddAsync(snap);
                 }
 
-                var update = DBContext.Instance.Subscriptionsubplan_OwnDriver.Update(entity);
+                DBContext.Instance.Subscriptionsubplan_OwnDriver.Update(entity);
                 await DBContext.Instance.SaveChangesAsync();
                 return true;
             }
