@@ -909,7 +909,7 @@ namespace BusinessRepository.Services.Tutorial.User
                     await request.Photo.File.CopyToAsync(fileStream);
                 }
 
-                // Save photoUrl
+                // Set the URL of the saved photo
                 request.ProfilePhoto = "/Controllers/Driver/image/" + originalFileName;
             }
 
