@@ -313,7 +313,7 @@ namespace BusinessRepository.Services.Checklist
 
                 if (masterJson != null && !string.IsNullOrEmpty(masterJson.ck_json))
                 {
-                    var updatedked2Json = UpdateCkJsonCounts(
+                    masterJson.ck_json = UpdateCkJsonCounts(
                         masterJson.ck_json,
                         updateDto.InteriorTotalCount,
                         updateDto.StdEquipammenttotal,
@@ -337,8 +337,6 @@ namespace BusinessRepository.Services.Checklist
                         updateDto.Underchassisviewrightside3total,
                         updateDto.Underchassisviewrightside4total
                     );
-
-                    masterJson.ck_json = updatedked2Json;
                 }
 
                 // Update specific checklist item
@@ -581,17 +579,17 @@ namespace BusinessRepository.Services.Checklist
                 .Where(x => x.inspection_id == insp_id)
                 .FirstOrDefaultAsync();
 
-            var repsonse2 = await _context.Referencelog
+            var referenceLog = await _context.Referencelog
                 .Where(x => x.inspection_id == insp_id)
                 .FirstOrDefaultAsync();
 
-            if (repsonse2 == null || response == null)
+            if (referenceLog == null || response == null)
             {
                 return null;
             }
 
             var Checklistjson = await _context.Checklistjsons
-                .Where(x => x.id == repsonse2.checklist_json_id && x.inspection_id == repsonse2.inspection_id)
+                .Where(x => x.id == referenceLog.checklist_json_id && x.inspection_id == referenceLog.inspection_id)
                 .FirstOrDefaultAsync();
 
             if (Checklistjson == null)
@@ -599,7 +597,7 @@ namespace BusinessRepository.Services.Checklist
                 return null;
             }
 
-            response.ModelCkjsonId = repsonse2.checklist_json_id;
+            response.ModelCkjsonId = referenceLog.checklist_json_id;
             response.ModelCkjson = Checklistjson.ck_json;
 
             return response; // Returning the found response
