@@ -131,15 +131,13 @@ namespace BusinessRepository.Services.Trip_Details
             {
                 if (!string.IsNullOrEmpty(item.Driverphno))
                 {
-                    var trimnopermission = DriverValidation.NumberpermissionAccess(item.Driverphno, item.Domainname);
-                    item.Driverphno = trimnopermission;
+                    item.Driverphno = DriverValidation.NumberpermissionAccess(item.Driverphno, item.Domainname);
                 }
 
 
                 if (!string.IsNullOrEmpty(item.HelperDriverPhno))
                 {
-                    var trimnopermission = DriverValidation.NumberpermissionAccess(item.HelperDriverPhno, item.Domainname);
-                    item.HelperDriverPhno = trimnopermission;
+                    item.HelperDriverPhno = DriverValidation.NumberpermissionAccess(item.HelperDriverPhno, item.Domainname);
                 }
                 
                 if (!string.IsNullOrEmpty(item.Driverimage))
@@ -220,15 +218,13 @@ namespace BusinessRepository.Services.Trip_Details
             {
                 if (!string.IsNullOrEmpty(item.Driverphno))
                 {
-                    var trimnopermission = DriverValidation.NumberpermissionAccess(item.Driverphno, item.Domainname);
-                    item.Driverphno = trimnopermission;
+                    item.Driverphno = DriverValidation.NumberpermissionAccess(item.Driverphno, item.Domainname);
                 }
 
 
                 if (!string.IsNullOrEmpty(item.HelperDriverPhno))
                 {
-                    var trimnopermission = DriverValidation.NumberpermissionAccess(item.HelperDriverPhno, item.Domainname);
-                    item.HelperDriverPhno = trimnopermission;
+                    item.HelperDriverPhno = DriverValidation.NumberpermissionAccess(item.HelperDriverPhno, item.Domainname);
                 }
                 
                 if (!string.IsNullOrEmpty(item.Driverimage))
@@ -431,12 +427,12 @@ namespace BusinessRepository.Services.Trip_Details
                 }
 
                 delete.Domainname = $"{delete.Domainname}_{id}";
-                var temp = DBContext.Instance.Trip_Creation.Update(delete);
+                var entityUpdated = DBContext.Instance.Trip_Creation.Update(delete);
                 await DBContext.Instance.SaveChangesAsync();
                 var softdelete = await DBContext.Instance.SoftDeleteRepo.FirstOrDefaultAsync(s => s.Domainname == domainname && s.Tripid == id);
                 if (softdelete == null)
                 {
-                    var entitydelete = SoftDeleteMapper.Convert_Trip(temp.Entity);
+                    var entitydelete = SoftDeleteMapper.Convert_Trip(entityUpdated.Entity);
                     await DBContext.Instance.SoftDeleteRepo.AddAsync(entitydelete);
                     await DBContext.Instance.SaveChangesAsync();
                 }
@@ -702,16 +698,14 @@ namespace BusinessRepository.Services.Trip_Details
                     getdata.Drivername = i.Drivername;
                     if (!string.IsNullOrEmpty(i.Driverphno))
                     {
-                        var trimnopermission = DriverValidation.NumberpermissionAccess(i.Driverphno, domainname);
-                        getdata.Driverphno = trimnopermission;
+                        getdata.Driverphno = DriverValidation.NumberpermissionAccess(i.Driverphno, domainname);
                     }
                     getdata.Startdate = i.Startdate;
                     getdata.HelperId = i.HelperId;
                     getdata.HelperDriverName = i.HelperDriverName;
                     if (!string.IsNullOrEmpty(i.HelperDriverPhno))
                     {
-                        var trimnopermission = DriverValidation.NumberpermissionAccess(i.HelperDriverPhno, domainname);
-                        getdata.HelperDriverPhno = trimnopermission;
+                        getdata.HelperDriverPhno = DriverValidation.NumberpermissionAccess(i.HelperDriverPhno, domainname);
                     }
                     getdata.Lastservicedate = i.Lastservicedate;
                     getdata.Startloccoordinates = i.Startloccoordinates;
