@@ -60,10 +60,10 @@ namespace BusinessRepository.Services.Trip_Driver
                 await context.Database.OpenConnectionAsync();
                 using var command = context.Database.GetDbConnection().CreateCommand();
                 command.CommandText = "EXEC dbo.SP_TripsMobile_Count @UserId";
-                var roleParam = command.CreateParameter();
-                roleParam.ParameterName = "@UserId";
-                roleParam.Value = userid;
-                command.Parameters.Add(roleParam);
+                var userIdParam = command.CreateParameter();
+                userIdParam.ParameterName = "@UserId";
+                userIdParam.Value = userid;
+                command.Parameters.Add(userIdParam);
 
                 // Access first column of the first row as count
                 int counts = 0;
@@ -131,21 +131,18 @@ namespace BusinessRepository.Services.Trip_Driver
         public async Task<Trip_Master> UpdateVehicleStart(Trip_StartEnd trip_StartEnd)
         {
             using var context = new AppDbContext();
-            var vehicleFrom = await context.UpdateTripStatus(trip_StartEnd);
-            return vehicleFrom;
+            return await context.UpdateTripStatus(trip_StartEnd);
         }
         public async Task<Trip_Master> GetByTripIdNormal(int tripid)
         {
             using var context = new AppDbContext();
-            var value = await context.Set<Trip_Master>().Where(a => a.Id == tripid).FirstOrDefaultAsync();
-            return value;
+            return await context.Set<Trip_Master>().Where(a => a.Id == tripid).FirstOrDefaultAsync();
         }
 
         public async Task<Trip_Master> UpdateVehicleEnd(Trip_Enddate trip_Enddate)
         {
             using var context = new AppDbContext();
-            var vehicleFrom = await context.UpdateTripEndDetails(trip_Enddate);
-            return vehicleFrom;
+            return await context.UpdateTripEndDetails(trip_Enddate);
         }
         public async Task<Service_OpManager> CreateServiceManager(ServiceManager_Creation serviceManager_Creation)
         {
@@ -159,8 +156,7 @@ namespace BusinessRepository.Services.Trip_Driver
         public async Task<Service_OpManager> UpdateserviceAsync(ServiceManager_Update manager_Update)
         {
             using var context = new AppDbContext();
-            var student = await context.UpdateserviceAsync(manager_Update);
-            return student;
+            return await context.UpdateserviceAsync(manager_Update);
         }
         public async Task<CaraiUser_Creation> UpdateCaraiUser(Update_CaraiUser update_CaraiUser)
         {
@@ -172,8 +168,7 @@ namespace BusinessRepository.Services.Trip_Driver
         {
             using var context = new AppDbContext();
             // Returns null when no user has this Id.
-            var value = await context.CarAi_Users.Where(a => a.Id == userid).FirstOrDefaultAsync();
-            return value;
+            return await context.CarAi_Users.Where(a => a.Id == userid).FirstOrDefaultAsync();
         }
         public async Task<CaraiUser_Creation> GetByEmailOrPhoneExcluding(string email, string phone, int userId)
         {
@@ -200,39 +195,34 @@ namespace BusinessRepository.Services.Trip_Driver
 
             // The procedure filters by both the vehicle id and the user id. Only the first row is
             // kept, and null is returned when there is none.
-            var value = (await context.Set<Vehicle_All>()
+            return (await context.Set<Vehicle_All>()
                 .FromSqlRaw("EXEC dbo.SP_SERVICE_VIEW_GETVEHICLE @VC_ID = {0}, @USER_ID = {1}",
                             vc_id, user_id)
                 .ToListAsync())
                 .FirstOrDefault();
-            return value;
         }
         public async Task<CaraiUserServiceDetails> GetByDriverrmal(int userid)
         {
             using var context = new AppDbContext();
             // Takes the first row of the driver details procedure, or null when it returns
             // nothing.
-            var value = (await context.Set<CaraiUserServiceDetails>()
+            return (await context.Set<CaraiUserServiceDetails>()
        .FromSqlRaw("EXEC dbo.SP_Get_DriverViewDetails @UserIds = {0}", userid)
        .ToListAsync())
        .FirstOrDefault();
-
-            return value;
         }
         public async Task<Service_OpManager> GetByserviceid(int userid)
         {
             using var context = new AppDbContext();
             // The lookup is by USER_ID_FK, not by the manager's own Id. It returns the first
             // manager linked to that user, or null.
-            var value = await context.Service_OpManagers.Where(a => a.USER_ID_FK == userid).FirstOrDefaultAsync();
-            return value;
+            return await context.Service_OpManagers.Where(a => a.USER_ID_FK == userid).FirstOrDefaultAsync();
         }
         public async Task<bool> DeleteUserAsync(int id)
         {
             using var context = new AppDbContext();
             // The context helper returns the bool, which is passed back unchanged.
-            var DeleteUserAsync = await context.DeleteUserAsync(id);
-            return DeleteUserAsync;
+            return await context.DeleteUserAsync(id);
         }
     }
 
