@@ -165,13 +165,11 @@ namespace BusinessRepository.Services.Inspection_Driver
             {
                 foreach (System.Text.Json.JsonProperty property in result.EnumerateObject())
                 {
-                    string resultValue = property.Name;
-
                     // Names match exactly and case-sensitively: unknown names are ignored, a
                     // missing name leaves its total at 0, and a repeated name keeps its last
                     // value. For example, {"totalAcceptedCounts":3,"totalItemsCounts":5} gives (3,
                     // 0, 0, 5).
-                    switch (resultValue)
+                    switch (property.Name)
                     {
                         case "totalAcceptedCounts":
                             // GetInt32 throws if the value is not a JSON number or does not fit in
