@@ -45,22 +45,19 @@ namespace BusinessRepository.Services.Truck_Detail
         public async Task<IEnumerable<Get_Vehicle>> GetTruck(string domainname)
         {
             using var context = new AppDbContext(domainname);
-            var trucks = await context.GetTrucks();
-            return trucks;
+            return await context.GetTrucks();
         }
         public async Task<Vehicle_Creation> GetByTruckId(Truck_Request truck_Request, string domainname)
         {
             using var context = new AppDbContext(domainname);
             // FirstOrDefaultAsync gives null when no row has the requested Id, so callers must
             // check for null.
-            var value = await context.Set<Vehicle_Creation>().Where(a => a.Id == truck_Request.Id).FirstOrDefaultAsync();
-            return value;
+            return await context.Set<Vehicle_Creation>().Where(a => a.Id == truck_Request.Id).FirstOrDefaultAsync();
         }
         public async Task<Vehicle_Creation> UpdateTruck(Truck_Update_Request truck_Update_n, string domainname)
         {
             using var context = new AppDbContext(domainname);
-            var truck = await context.UpdateTruck(truck_Update_n);
-            return truck;
+            return await context.UpdateTruck(truck_Update_n);
         }
         public async Task<bool> UpdateTruckStatus(Update_Status update_Status, string domainname)
         {
@@ -103,8 +100,7 @@ namespace BusinessRepository.Services.Truck_Detail
         public async Task<Vehicle_Creation> GetByTruckIdNormal(int id, string domainname)
         {
             using var context = new AppDbContext(domainname);
-            var value = await context.Set<Vehicle_Creation>().Where(a => a.Id == id).FirstOrDefaultAsync();
-            return value;
+            return await context.Set<Vehicle_Creation>().Where(a => a.Id == id).FirstOrDefaultAsync();
         }
         /// <summary>
         /// Uses the parameterless AppDbContext constructor rather than a tenant domain. The
@@ -113,8 +109,7 @@ namespace BusinessRepository.Services.Truck_Detail
         public async Task<IEnumerable<GetVehicle_type>> GetVehicle_type()
         {
             using var context = new AppDbContext();
-            var query = await context.Set<GetVehicle_type>().FromSqlRaw($"GET_VEHICLE_TYPE").ToListAsync();
-            return query;
+            return await context.Set<GetVehicle_type>().FromSqlRaw($"GET_VEHICLE_TYPE").ToListAsync();
         }
         public async Task<IEnumerable<Get_VehicleAll>> Getvehicletrip(string domainname)
         {
@@ -124,12 +119,10 @@ namespace BusinessRepository.Services.Truck_Detail
 
                 // AsNoTracking keeps these rows out of the change tracker, which would be thrown
                 // away with the context straight after the call anyway.
-                var query = await context.Set<Get_VehicleAll>()
+                return await context.Set<Get_VehicleAll>()
         .FromSqlRaw("EXEC dbo.SP_GetvehicleAll")
         .AsNoTracking()
         .ToListAsync();
-
-                return query;
             }
             catch (Exception ex)
             {
@@ -146,8 +139,7 @@ namespace BusinessRepository.Services.Truck_Detail
 
                 // Runs the same procedure as Getvehicletrip but maps the rows onto
                 // Get_Vehicletrip, and it keeps tracking on.
-                var query = await context.Set<Get_Vehicletrip>().FromSqlRaw($"SP_GetvehicleAll").ToListAsync();
-                return query;
+                return await context.Set<Get_Vehicletrip>().FromSqlRaw($"SP_GetvehicleAll").ToListAsync();
             }
             catch (Exception ex)
             {
