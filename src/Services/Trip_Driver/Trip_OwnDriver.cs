@@ -161,8 +161,7 @@ namespace BusinessRepository.Services.Trip_Driver
         public async Task<CaraiUser_Creation> UpdateCaraiUser(Update_CaraiUser update_CaraiUser)
         {
             using var context = new AppDbContext();
-            var user = await context.UpdateCaraiUser(update_CaraiUser);
-            return user;
+            return await context.UpdateCaraiUser(update_CaraiUser);
         }
         public async Task<CaraiUser_Creation> GetByUserIdNormal(int userid)
         {
