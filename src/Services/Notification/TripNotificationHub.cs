@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.SignalR;
 using System.Collections.Concurrent;
-using System.Collections.Concurrent;
 namespace BusinessRepository.Services.Notification
 {
     public class TripNotificationHub : Hub
